@@ -14,7 +14,8 @@ namespace Lorvator.WizTeach.Export
 			
 			PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
 
-			XFont font = new XFont("Verdana", 8, XFontStyle.Bold);
+			PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+			XFont font = new XFont("Verdana", 8, XFontStyleEx.Bold);
 			int corner = 15;
 			//100px = 26.459mm//20px = 5.12mm
 			XRect boxSize = new XRect(0, 0, 720 + 40, 450 + 40);

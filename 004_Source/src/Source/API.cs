@@ -60,7 +60,7 @@ namespace Lorvator.WizTeach
 
             try
             {
-                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(System.Windows.Forms.Application.StartupPath.ToString() + @"\Qwizdom.WizTeach.Main.exe");
+                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(System.Windows.Forms.Application.StartupPath.ToString() + @"\Lorvator.WizTeach.Main.exe");
                 System.Version aVersion = new System.Version(fileVersionInfo.ProductVersion);
                 sVersionMajor = aVersion.Major.ToString() + "." + aVersion.Minor.ToString();
                 sVersionMinor = aVersion.Build.ToString() + "." + aVersion.Revision.ToString();

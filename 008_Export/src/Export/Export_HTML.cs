@@ -49,7 +49,7 @@ namespace Lorvator.WizTeach.Export
                 {
 
                     outputtempzip = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "HTML_temp\\file");
-                    images = ExportPPT.RemoveAt(images, 0);
+                    images = (string[])ExportPPT.RemoveAt(images, 0);
 
                     pBar = new frmProgressBar((images.Length + 1));
 

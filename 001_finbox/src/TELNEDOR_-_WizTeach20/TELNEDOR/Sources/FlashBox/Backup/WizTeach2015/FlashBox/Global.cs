@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Collections.Generic;
 using Lorvator.WizTeach.Licensing;
-using Lorvator.WizTeach.MultiPoint;
 using System.Runtime.InteropServices;
 using System.Globalization;
 

@@ -1,0 +1,70 @@
+using System;
+using System.Globalization;
+using System.Net;
+using System.Threading;
+using System.Xml;
+using Trace = Lorvator.WizTeach.Logging.Trace;
+
+namespace Lorvator.WizTeach
+{
+    /// <summary>
+    /// Reads the newest version from the update site's XML
+    /// </summary>
+    public class CheckVersion
+    {
+        public delegate void CloseEventHandler(object sender, double pVersionNumberMajor, double pVersionNumberMinor);
+        public event CloseEventHandler CloseEvent;
+
+        /// <summary>
+        /// Downloads the XML at pUri on a worker thread and raises CloseEvent on the calling thread
+        /// </summary>
+        public void Run(Uri pUri)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            Thread worker = new Thread(delegate ()
+            {
+                double[] version = Read(pUri);
+                if (context != null)
+                {
+                    context.Post(delegate (object state) { OnCloseEvent(version); }, null);
+                }
+                else
+                {
+                    OnCloseEvent(version);
+                }
+            });
+            worker.IsBackground = true;
+            worker.Start();
+        }
+
+        private double[] Read(Uri pUri)
+        {
+            try
+            {
+                XmlDocument aDocument = new XmlDocument();
+                aDocument.XmlResolver = null;
+                using (WebClient client = new WebClient())
+                {
+                    aDocument.LoadXml(client.DownloadString(pUri));
+                }
+                Version aVersion = new Version(aDocument.SelectSingleNode("descendant::version").InnerText.Trim());
+                return new double[] {
+                    Convert.ToDouble(aVersion.Major + "." + aVersion.Minor, CultureInfo.InvariantCulture),
+                    Convert.ToDouble(aVersion.Build + "." + aVersion.Revision, CultureInfo.InvariantCulture) };
+            }
+            catch (Exception e)
+            {
+                Trace.WriteLine("Error CheckVersion: " + e.Message);
+                return new double[] { 0, 0 };
+            }
+        }
+
+        private void OnCloseEvent(double[] pVersion)
+        {
+            if (CloseEvent != null)
+            {
+                CloseEvent(this, pVersion[0], pVersion[1]);
+            }
+        }
+    }
+}
