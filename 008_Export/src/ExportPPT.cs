@@ -261,7 +261,7 @@ namespace Lorvator.WizTeach.Export
 		private void file1_content_types(String[] images)
 		{
 			XmlDocument xmlfile1 = new XmlDocument();
-			xmlfile1.Load(zipdir + "\\[content_types].xml");
+			xmlfile1.Load(zipdir + "\\[Content_Types].xml");
 
 			XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlfile1.NameTable);
 			nsmgr.AddNamespace("", "http://schemas.openxmlformats.org/package/2006/content-types");
@@ -279,7 +279,7 @@ namespace Lorvator.WizTeach.Export
 					xmlfile1.DocumentElement.AppendChild(sli1);
 				}
 			}
-			xmlfile1.Save(zipdir + "\\[content_types].xml");
+			xmlfile1.Save(zipdir + "\\[Content_Types].xml");
 			xmlfile1 = null;
 		}
 
@@ -449,6 +449,8 @@ namespace Lorvator.WizTeach.Export
 					double Ydif = (6858000 - newh) / 2;
 					ext.Attributes["cy"].Value = newh.ToString();
 					off.Attributes["y"].Value = Ydif.ToString();
+					ext.Attributes["cx"].Value = "9144000";
+					off.Attributes["x"].Value = "0";
 				}
 				else if (ImgRate < PPTRate)
 				{
@@ -458,6 +460,8 @@ namespace Lorvator.WizTeach.Export
 					double Xdif = (9144000 - neww) / 2;
 					ext.Attributes["cx"].Value = neww.ToString();
 					off.Attributes["x"].Value = Xdif.ToString();
+					ext.Attributes["cy"].Value = "6858000";
+					off.Attributes["y"].Value = "0";
 				}
 				else
 				{
