@@ -1,12 +1,13 @@
 // Stand-in for Microsoft Office (Word, Excel, PowerPoint) automation: no Office runs here. Plain in-memory
 // applications (Version "12.0"), documents, presentations and workbooks; each shape converted from a freeform,
-// each line format set and each text typed is written to standard output, one line each: app, kind, values.
+// each shape's line format and each text typed is written to standard output, one line each: app, kind, values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.InteropServices;
-using System.Text;
 
 namespace Office
 {
@@ -62,6 +63,97 @@ namespace Office
         }
 
         public bool Enabled { get; private set; }
+    }
+
+    /// <summary>What the apps' shapes share: the top-left corner (points) and the line</summary>
+    public abstract class Shape
+    {
+        private readonly LineFormat line;
+
+        internal Shape(string pApp, float pLeft, float pTop)
+        {
+            line = new LineFormat(pApp);
+            Left = pLeft;
+            Top = pTop;
+        }
+
+        public float Left { get; private set; }
+        public float Top { get; private set; }
+
+        public LineFormat Line
+        {
+            get { return line; }
+        }
+
+        /// <summary>Nothing reads a page's shapes here, so there is nothing to remove it from</summary>
+        public void Delete()
+        {
+        }
+    }
+
+    /// <summary>What the apps' FreeformBuilders share: the nodes (a curve's control points are not kept);
+    /// ConvertToShape writes them as one line, "App freeform x,y x,y ...", and makes the app's shape there</summary>
+    public abstract class FreeformBuilder<TShape> where TShape : Shape
+    {
+        private readonly string app;
+        private readonly Func<float, float, TShape> newShape;
+        private readonly List<PointF> nodes = new List<PointF>();
+
+        internal FreeformBuilder(string pApp, Func<float, float, TShape> pNewShape, float X1, float Y1)
+        {
+            app = pApp;
+            newShape = pNewShape;
+            nodes.Add(new PointF(X1, Y1));
+        }
+
+        /// <summary>Adds a node at X1,Y1; X2..Y3 are a curve's control points</summary>
+        public void AddNodes(MsoSegmentType SegmentType, MsoEditingType EditingType, float X1, float Y1, object X2, object Y2, object X3, object Y3)
+        {
+            nodes.Add(new PointF(X1, Y1));
+        }
+
+        public TShape ConvertToShape()
+        {
+            Console.Out.WriteLine(app + " freeform" + string.Concat(nodes.Select(n => string.Format(CultureInfo.InvariantCulture, " {0},{1}", n.X, n.Y))));
+            return newShape(nodes.Min(n => n.X), nodes.Min(n => n.Y));
+        }
+    }
+
+    /// <summary>A shape's line. The callers set ForeColor.RGB, Weight and then Transparency: setting Transparency
+    /// writes the three as one line, "App Line ForeColor.RGB=r Weight=w Transparency=t"</summary>
+    public class LineFormat
+    {
+        private readonly string app;
+        private readonly ColorFormat foreColor = new ColorFormat();
+        private float transparency;
+
+        internal LineFormat(string pApp)
+        {
+            app = pApp;
+        }
+
+        public ColorFormat ForeColor
+        {
+            get { return foreColor; }
+        }
+
+        public float Weight { get; set; }
+
+        public float Transparency
+        {
+            get { return transparency; }
+            set
+            {
+                transparency = value;
+                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} Line ForeColor.RGB={1} Weight={2} Transparency={3}", app, foreColor.RGB, Weight, value));
+            }
+        }
+    }
+
+    public class ColorFormat
+    {
+        /// <summary>The colour as 0xBBGGRR</summary>
+        public int RGB { get; set; }
     }
 }
 
@@ -167,14 +259,12 @@ namespace Word
             get { return pane; }
         }
 
-        /// <summary>The screen rectangle of a shape</summary>
+        /// <summary>The screen position of a shape's top-left corner (shapes keep no size here: width and height
+        /// are left as they are)</summary>
         public void GetPoint(ref int ScreenPixelsLeft, ref int ScreenPixelsTop, ref int ScreenPixelsWidth, ref int ScreenPixelsHeight, object obj)
         {
-            Shape shape = (Shape)obj;
-            ScreenPixelsLeft = (int)shape.left;
-            ScreenPixelsTop = (int)shape.top;
-            ScreenPixelsWidth = (int)shape.width;
-            ScreenPixelsHeight = (int)shape.height;
+            ScreenPixelsLeft = (int)((Shape)obj).Left;
+            ScreenPixelsTop = (int)((Shape)obj).Top;
         }
     }
 
@@ -210,123 +300,28 @@ namespace Word
 
     public class Shapes
     {
-        internal readonly List<Shape> items = new List<Shape>();
-
         public Shape AddLine(float BeginX, float BeginY, float EndX, float EndY)
         {
-            Shape shape = new Shape(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY), Math.Abs(EndX - BeginX), Math.Abs(EndY - BeginY));
-            items.Add(shape);
-            return shape;
+            return new Shape(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY));
         }
 
         public FreeformBuilder BuildFreeform(Office.MsoEditingType EditingType, float X1, float Y1)
         {
-            return new FreeformBuilder(this, X1, Y1);
+            return new FreeformBuilder(X1, Y1);
         }
     }
 
-    public class Shape
+    public class Shape : Office.Shape
     {
-        internal readonly float left, top, width, height;
-        private readonly LineFormat line = new LineFormat();
-
-        internal Shape(float pLeft, float pTop, float pWidth, float pHeight)
+        internal Shape(float pLeft, float pTop) : base("Word", pLeft, pTop)
         {
-            left = pLeft;
-            top = pTop;
-            width = pWidth;
-            height = pHeight;
-        }
-
-        public LineFormat Line
-        {
-            get { return line; }
         }
     }
 
-    public class FreeformBuilder
+    public class FreeformBuilder : Office.FreeformBuilder<Shape>
     {
-        private readonly Shapes shapes;
-        private readonly List<float> nodes = new List<float>();
-
-        internal FreeformBuilder(Shapes pShapes, float X1, float Y1)
+        internal FreeformBuilder(float X1, float Y1) : base("Word", (left, top) => new Shape(left, top), X1, Y1)
         {
-            shapes = pShapes;
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        /// <summary>Adds a node at X1,Y1; X2..Y3 are a curve's control points</summary>
-        public void AddNodes(Office.MsoSegmentType SegmentType, Office.MsoEditingType EditingType, float X1, float Y1, float X2, float Y2, float X3, float Y3)
-        {
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        public Shape ConvertToShape()
-        {
-            StringBuilder line = new StringBuilder("Word freeform");
-            float left = float.MaxValue, top = float.MaxValue, right = float.MinValue, bottom = float.MinValue;
-            for (int i = 0; i < nodes.Count; i += 2)
-            {
-                line.Append(string.Format(CultureInfo.InvariantCulture, " {0},{1}", nodes[i], nodes[i + 1]));
-                left = Math.Min(left, nodes[i]);
-                right = Math.Max(right, nodes[i]);
-                top = Math.Min(top, nodes[i + 1]);
-                bottom = Math.Max(bottom, nodes[i + 1]);
-            }
-            Console.Out.WriteLine(line.ToString());
-            Shape shape = new Shape(left, top, right - left, bottom - top);
-            shapes.items.Add(shape);
-            return shape;
-        }
-    }
-
-    public class LineFormat
-    {
-        private readonly ColorFormat foreColor = new ColorFormat();
-        private float weight;
-        private float transparency;
-
-        public ColorFormat ForeColor
-        {
-            get { return foreColor; }
-        }
-
-        public float Weight
-        {
-            get { return weight; }
-            set
-            {
-                weight = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Word Line.Weight {0}", value));
-            }
-        }
-
-        public float Transparency
-        {
-            get { return transparency; }
-            set
-            {
-                transparency = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Word Line.Transparency {0}", value));
-            }
-        }
-    }
-
-    public class ColorFormat
-    {
-        private int rgb;
-
-        /// <summary>The colour as 0xBBGGRR</summary>
-        public int RGB
-        {
-            get { return rgb; }
-            set
-            {
-                rgb = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Word Line.ForeColor.RGB {0}", value));
-            }
         }
     }
 
@@ -670,142 +665,40 @@ namespace PowerPoint
 
     public class Shapes
     {
-        internal readonly List<Shape> items = new List<Shape>();
-
-        internal Shape Add(float pLeft, float pTop)
-        {
-            Shape shape = new Shape(this, pLeft, pTop);
-            items.Add(shape);
-            return shape;
-        }
-
         public Shape AddLine(float BeginX, float BeginY, float EndX, float EndY)
         {
-            return Add(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY));
+            return new Shape(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY));
         }
 
         public Shape AddTextbox(Office.MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)
         {
-            return Add(Left, Top);
+            return new Shape(Left, Top);
         }
 
         public FreeformBuilder BuildFreeform(Office.MsoEditingType EditingType, float X1, float Y1)
         {
-            return new FreeformBuilder(this, X1, Y1);
+            return new FreeformBuilder(X1, Y1);
         }
     }
 
-    public class Shape
+    public class Shape : Office.Shape
     {
-        private readonly Shapes shapes;
-        private readonly LineFormat line = new LineFormat();
         private readonly TextFrame textFrame = new TextFrame();
 
-        internal Shape(Shapes pShapes, float pLeft, float pTop)
+        internal Shape(float pLeft, float pTop) : base("PowerPoint", pLeft, pTop)
         {
-            shapes = pShapes;
-            Left = pLeft;
-            Top = pTop;
-        }
-
-        public float Left { get; private set; }
-        public float Top { get; private set; }
-
-        public LineFormat Line
-        {
-            get { return line; }
         }
 
         public TextFrame TextFrame
         {
             get { return textFrame; }
         }
-
-        public void Delete()
-        {
-            shapes.items.Remove(this);
-        }
     }
 
-    public class FreeformBuilder
+    public class FreeformBuilder : Office.FreeformBuilder<Shape>
     {
-        private readonly Shapes shapes;
-        private readonly List<float> nodes = new List<float>();
-
-        internal FreeformBuilder(Shapes pShapes, float X1, float Y1)
+        internal FreeformBuilder(float X1, float Y1) : base("PowerPoint", (left, top) => new Shape(left, top), X1, Y1)
         {
-            shapes = pShapes;
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        /// <summary>Adds a node at X1,Y1; X2..Y3 are a curve's control points</summary>
-        public void AddNodes(Office.MsoSegmentType SegmentType, Office.MsoEditingType EditingType, float X1, float Y1, float X2, float Y2, float X3, float Y3)
-        {
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        public Shape ConvertToShape()
-        {
-            StringBuilder line = new StringBuilder("PowerPoint freeform");
-            float left = float.MaxValue, top = float.MaxValue;
-            for (int i = 0; i < nodes.Count; i += 2)
-            {
-                line.Append(string.Format(CultureInfo.InvariantCulture, " {0},{1}", nodes[i], nodes[i + 1]));
-                left = Math.Min(left, nodes[i]);
-                top = Math.Min(top, nodes[i + 1]);
-            }
-            Console.Out.WriteLine(line.ToString());
-            return shapes.Add(left, top);
-        }
-    }
-
-    public class LineFormat
-    {
-        private readonly ColorFormat foreColor = new ColorFormat();
-        private float weight;
-        private float transparency;
-
-        public ColorFormat ForeColor
-        {
-            get { return foreColor; }
-        }
-
-        public float Weight
-        {
-            get { return weight; }
-            set
-            {
-                weight = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "PowerPoint Line.Weight {0}", value));
-            }
-        }
-
-        public float Transparency
-        {
-            get { return transparency; }
-            set
-            {
-                transparency = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "PowerPoint Line.Transparency {0}", value));
-            }
-        }
-    }
-
-    public class ColorFormat
-    {
-        private int rgb;
-
-        /// <summary>The colour as 0xBBGGRR</summary>
-        public int RGB
-        {
-            get { return rgb; }
-            set
-            {
-                rgb = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "PowerPoint Line.ForeColor.RGB {0}", value));
-            }
         }
     }
 
@@ -1024,131 +917,28 @@ namespace Excel
 
     public class Shapes
     {
-        internal readonly List<Shape> items = new List<Shape>();
-
-        internal Shape Add(float pLeft, float pTop)
-        {
-            Shape shape = new Shape(this, pLeft, pTop);
-            items.Add(shape);
-            return shape;
-        }
-
         public Shape AddLine(float BeginX, float BeginY, float EndX, float EndY)
         {
-            return Add(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY));
+            return new Shape(Math.Min(BeginX, EndX), Math.Min(BeginY, EndY));
         }
 
         public FreeformBuilder BuildFreeform(Office.MsoEditingType EditingType, float X1, float Y1)
         {
-            return new FreeformBuilder(this, X1, Y1);
+            return new FreeformBuilder(X1, Y1);
         }
     }
 
-    public class Shape
+    public class Shape : Office.Shape
     {
-        private readonly Shapes shapes;
-        private readonly LineFormat line = new LineFormat();
-
-        internal Shape(Shapes pShapes, float pLeft, float pTop)
+        internal Shape(float pLeft, float pTop) : base("Excel", pLeft, pTop)
         {
-            shapes = pShapes;
-            Left = pLeft;
-            Top = pTop;
-        }
-
-        public float Left { get; private set; }
-        public float Top { get; private set; }
-
-        public LineFormat Line
-        {
-            get { return line; }
-        }
-
-        public void Delete()
-        {
-            shapes.items.Remove(this);
         }
     }
 
-    public class FreeformBuilder
+    public class FreeformBuilder : Office.FreeformBuilder<Shape>
     {
-        private readonly Shapes shapes;
-        private readonly List<float> nodes = new List<float>();
-
-        internal FreeformBuilder(Shapes pShapes, float X1, float Y1)
+        internal FreeformBuilder(float X1, float Y1) : base("Excel", (left, top) => new Shape(left, top), X1, Y1)
         {
-            shapes = pShapes;
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        /// <summary>Adds a node at X1,Y1; X2..Y3 are a curve's control points</summary>
-        public void AddNodes(Office.MsoSegmentType SegmentType, Office.MsoEditingType EditingType, float X1, float Y1, object X2, object Y2, object X3, object Y3)
-        {
-            nodes.Add(X1);
-            nodes.Add(Y1);
-        }
-
-        public Shape ConvertToShape()
-        {
-            StringBuilder line = new StringBuilder("Excel freeform");
-            float left = float.MaxValue, top = float.MaxValue;
-            for (int i = 0; i < nodes.Count; i += 2)
-            {
-                line.Append(string.Format(CultureInfo.InvariantCulture, " {0},{1}", nodes[i], nodes[i + 1]));
-                left = Math.Min(left, nodes[i]);
-                top = Math.Min(top, nodes[i + 1]);
-            }
-            Console.Out.WriteLine(line.ToString());
-            return shapes.Add(left, top);
-        }
-    }
-
-    public class LineFormat
-    {
-        private readonly ColorFormat foreColor = new ColorFormat();
-        private float weight;
-        private float transparency;
-
-        public ColorFormat ForeColor
-        {
-            get { return foreColor; }
-        }
-
-        public float Weight
-        {
-            get { return weight; }
-            set
-            {
-                weight = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Excel Line.Weight {0}", value));
-            }
-        }
-
-        public float Transparency
-        {
-            get { return transparency; }
-            set
-            {
-                transparency = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Excel Line.Transparency {0}", value));
-            }
-        }
-    }
-
-    public class ColorFormat
-    {
-        private int rgb;
-
-        /// <summary>The colour as 0xBBGGRR</summary>
-        public int RGB
-        {
-            get { return rgb; }
-            set
-            {
-                rgb = value;
-                Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "Excel Line.ForeColor.RGB {0}", value));
-            }
         }
     }
 }

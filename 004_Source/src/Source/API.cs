@@ -49,6 +49,7 @@ namespace Lorvator.WizTeach
             // Start Splash Thread
             System.Threading.Thread sp = new System.Threading.Thread(new System.Threading.ThreadStart(this.SplashForm));
             sp.Start();
+            sp.Join();
 
             Global.theCulture = System.Globalization.CultureInfo.CurrentUICulture;
 
