@@ -115,10 +115,10 @@ namespace Lorvator.WizTeach.Export
 						}
 						else//use max width and less than max height, scale height
 						{
-							height = 760;
+							height = 720;
 							ratio = img.PixelWidth / height;
 							double width1 = img.PixelHeight / ratio;
-							gfx3.DrawImage(img, 20, Convert.ToDouble((450 - width1) / 2), height, width1);
+							gfx3.DrawImage(img, 20, Convert.ToDouble(20 + (450 - width1) / 2), height, width1);
 						}
 					}
 					if (img != null)
