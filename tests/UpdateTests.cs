@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Lorvator.WizTeach.Tests
@@ -12,15 +13,15 @@ namespace Lorvator.WizTeach.Tests
         private static double[] Check(Uri pUri)
         {
             double[] version = null;
-            ManualResetEvent closed = new ManualResetEvent(false);
             CheckVersion cv = new CheckVersion();
-            cv.CloseEvent += delegate (object sender, double major, double minor)
-            {
-                version = new double[] { major, minor };
-                closed.Set();
-            };
+            cv.CloseEvent += delegate (object sender, double major, double minor) { version = new double[] { major, minor }; };
             cv.Run(pUri);
-            Assert.True(closed.WaitOne(20000));
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (version == null && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
             return version;
         }
 

@@ -16,25 +16,27 @@ namespace Lorvator.WizTeach
         public event CloseEventHandler CloseEvent;
 
         /// <summary>
-        /// Downloads the XML at pUri on a worker thread and raises CloseEvent on the calling thread
+        /// Downloads the XML at pUri on a worker thread and raises CloseEvent on the calling thread, from its
+        /// message loop (Mono's WindowsFormsSynchronizationContext posts to the thread that made the first control)
         /// </summary>
         public void Run(Uri pUri)
         {
-            SynchronizationContext context = SynchronizationContext.Current;
-            Thread worker = new Thread(delegate ()
-            {
-                double[] version = Read(pUri);
-                if (context != null)
-                {
-                    context.Post(delegate (object state) { OnCloseEvent(version); }, null);
-                }
-                else
-                {
-                    OnCloseEvent(version);
-                }
-            });
+            double[] version = null;
+            Thread worker = new Thread(delegate () { version = Read(pUri); });
             worker.IsBackground = true;
             worker.Start();
+
+            System.Windows.Forms.Timer finished = new System.Windows.Forms.Timer();
+            finished.Interval = 10;
+            finished.Tick += delegate
+            {
+                if (!worker.IsAlive)
+                {
+                    finished.Dispose();
+                    OnCloseEvent(version);
+                }
+            };
+            finished.Start();
         }
 
         private double[] Read(Uri pUri)
