@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class ActionPointTests
     {
         [Fact]
@@ -22,6 +23,7 @@ namespace Lorvator.WizTeach.Tests
             File.WriteAllText(Path.Combine(trayFolder, "LorvatorTray.exe"), "#!/bin/sh\nexit 0\n");
             Process.Start("chmod", "+x " + Path.Combine(trayFolder, "LorvatorTray.exe")).WaitForExit();
             RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Lorvator\ActionPoint");
+            object installPath = key.GetValue("InstallPath");
             key.SetValue("InstallPath", trayFolder);
             key.Close();
             try
@@ -34,7 +36,10 @@ namespace Lorvator.WizTeach.Tests
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Lorvator\ActionPoint");
+                if (installPath == null)
+                    Registry.LocalMachine.DeleteSubKeyTree(@"Software\Lorvator\ActionPoint");
+                else
+                    Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Lorvator\ActionPoint", "InstallPath", installPath);
                 File.Delete(commandFile);
             }
         }

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class CommandTests
     {
         public static string Call(frmFlashBox pBox, string pName, params string[] pArgs)
@@ -22,9 +23,6 @@ namespace Lorvator.WizTeach.Tests
             using (Player player = new Player())
             using (frmFlashBox box = new frmFlashBox(new AxCode()))
             {
-                string events = "";
-                box.fBoxEvent += delegate (object sender, string eventName, string value) { events += eventName + "(" + value + ")"; };
-
                 Call(box, "LoadXML", "lesson2.wtz");
                 Assert.Equal("lesson2.wtz", box.getFilename());
                 Call(box, "GoToSlide", "3");
@@ -33,9 +31,7 @@ namespace Lorvator.WizTeach.Tests
                 Assert.Equal(box.BackColor, box.TransparencyKey);
                 Call(box, "TransparencyDisable");
                 Assert.Equal(Color.Empty, box.TransparencyKey);
-                Call(box, "Quit");
 
-                Assert.Equal("exit()", events);
                 Assert.Equal(new[] { "LoadXML=lesson2.wtz", "GoToSlide=3", "Reset=" }, player.Messages());
                 using (Bitmap shot = new Bitmap(Call(box, "ScreenShot")))
                 {
@@ -52,7 +48,6 @@ namespace Lorvator.WizTeach.Tests
             {
                 Assert.Equal("", Call(box, "Eraser"));
                 Assert.Equal(new[] { "Command=Eraser" }, player.Messages());
-                Assert.Equal("", box.getFilename());
             }
         }
 

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class ExportTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "WizTeachExportTests");

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class OfficeTests
     {
         /// <summary>What the Office stand-in printed: the lines that are not messages to the movie</summary>

@@ -32,8 +32,14 @@ namespace Lorvator.WizTeach.Tests
         public List<string> Messages()
         {
             Pump();
+            return Messages(Output);
+        }
+
+        /// <summary>Each FlashSetValue that pOutput holds, as "event=value"</summary>
+        public static List<string> Messages(string pOutput)
+        {
             List<string> messages = new List<string>();
-            foreach (string line in Output.Split('\n').Where(l => l.StartsWith("<invoke name=\"FlashSetValue\"")))
+            foreach (string line in pOutput.Split('\n').Where(l => l.StartsWith("<invoke name=\"FlashSetValue\"")))
             {
                 XmlDocument invoke = new XmlDocument();
                 invoke.LoadXml(line);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using f_in_box__lib;
@@ -10,6 +11,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class RecordingTests
     {
         private static readonly string storeFile = Path.Combine(Path.GetTempPath(), "Lorvator", "WizTeach", "Store.xml");
@@ -57,9 +59,11 @@ namespace Lorvator.WizTeach.Tests
             return store.SelectNodes("/WizTeachRecordedData/File");
         }
 
-        private static string[] TempRecordings()
+        /// <summary>The temporary file that the window's recording writes</summary>
+        private static string TempRecording(frmFlashBox pBox)
         {
-            return Directory.GetFiles(Path.GetTempPath(), "LorvatorVC_*.avi");
+            object recording = typeof(frmFlashBox).GetField("screenRecording", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pBox);
+            return (string)recording.GetType().GetField("saveVideo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(recording);
         }
 
         [Fact]
@@ -70,11 +74,12 @@ namespace Lorvator.WizTeach.Tests
             {
                 string saved = Path.Combine(folder, "Fractions lesson.qwv");
                 CommandTests.Call(box, "ScreenRecordingStart");
+                string temp = TempRecording(box);
                 AnswerSaveDialog(saved);
                 CommandTests.Call(box, "ScreenRecordingStop");
 
                 Assert.Equal(new byte[] { 0x46, 0x4C, 0x56 }, File.ReadAllBytes(saved).Take(3).ToArray());
-                Assert.Empty(TempRecordings());
+                Assert.False(File.Exists(temp));
                 XmlElement file = (XmlElement)StoredFiles().Cast<XmlNode>().Single();
                 Assert.Equal("Fractions lesson", file.GetAttribute("Name"));
                 Assert.Equal(".qwv", file.GetAttribute("Type"));
@@ -83,11 +88,12 @@ namespace Lorvator.WizTeach.Tests
                 Assert.Equal(new[] { "ScreenRecording=refresh" }, player.Messages());
 
                 CommandTests.Call(box, "ScreenRecordingStart");
+                temp = TempRecording(box);
                 AnswerSaveDialog(null);
                 CommandTests.Call(box, "ScreenRecordingStop");
                 CommandTests.Call(box, "ScreenRecordingStop");
 
-                Assert.Empty(TempRecordings());
+                Assert.False(File.Exists(temp));
                 Assert.Equal(1, StoredFiles().Count);
                 Assert.Equal(new[] { "ScreenRecording=refresh" }, player.Messages());
             }

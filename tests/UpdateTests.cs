@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Lorvator.WizTeach.Tests
 {
+    [Collection("Machine")]
     public class UpdateTests
     {
         private static double[] Check(Uri pUri)
