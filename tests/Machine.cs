@@ -18,7 +18,7 @@ namespace Lorvator.WizTeach.Tests
         {
             Trace.LogFolder,
             Licence.SettingsFile,
-            Path.Combine(Path.GetTempPath(), "Lorvator", "WizTeach", "Store.xml"),
+            RecordingTests.storeFile,
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Lorvator", "LorvatorCommand.tray")
         };
         private readonly Dictionary<string, byte[]> kept;

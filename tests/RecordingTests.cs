@@ -14,7 +14,7 @@ namespace Lorvator.WizTeach.Tests
     [Collection("Machine")]
     public class RecordingTests
     {
-        private static readonly string storeFile = Path.Combine(Path.GetTempPath(), "Lorvator", "WizTeach", "Store.xml");
+        internal static readonly string storeFile = Path.Combine(Path.GetTempPath(), "Lorvator", "WizTeach", "Store.xml");
         private readonly string folder = Path.Combine(Path.GetTempPath(), "WizTeachRecordingTests");
 
         public RecordingTests()
