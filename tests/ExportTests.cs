@@ -78,17 +78,22 @@ namespace Lorvator.WizTeach.Tests
         [Fact]
         public void ExportPPTAddsASlideForEachImage()
         {
-            using (ZipFile pptx = new ZipFile(Export("ExportPPT", "lesson.pptx", pages)))
+            string wide = Path.Combine(folder, "wide.jpg");
+            using (Bitmap image = new Bitmap(700, 400))
+            {
+                image.Save(wide, ImageFormat.Jpeg);
+            }
+            using (ZipFile pptx = new ZipFile(Export("ExportPPT", "lesson.pptx", pages.Concat(new[] { wide }).ToArray())))
             {
                 XmlDocument presentation = new XmlDocument();
                 presentation.LoadXml(Entry(pptx, "ppt/presentation.xml"));
                 XmlNamespaceManager ns = new XmlNamespaceManager(presentation.NameTable);
                 ns.AddNamespace("p", "http://schemas.openxmlformats.org/presentationml/2006/main");
                 ns.AddNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-                Assert.Equal(new[] { "256 rId2", "257 rId3", "258 rId4" }, presentation.SelectNodes("//p:sldId", ns).Cast<XmlElement>().Select(s => s.GetAttribute("id") + " " + s.GetAttribute("id", ns.LookupNamespace("r"))));
-                Assert.Contains("<Slides>3</Slides>", Entry(pptx, "docProps/app.xml"));
+                Assert.Equal(new[] { "256 rId2", "257 rId3", "258 rId4", "259 rId5" }, presentation.SelectNodes("//p:sldId", ns).Cast<XmlElement>().Select(s => s.GetAttribute("id") + " " + s.GetAttribute("id", ns.LookupNamespace("r"))));
+                Assert.Contains("<Slides>4</Slides>", Entry(pptx, "docProps/app.xml"));
                 Assert.Contains("image/jpeg", Entry(pptx, "[Content_Types].xml"));
-                for (int i = 1; i <= 3; i++)
+                for (int i = 1; i <= 4; i++)
                 {
                     Assert.Contains("descr=\"Slide " + i + "\"", Entry(pptx, "ppt/slides/slide" + i + ".xml"));
                     Assert.Contains("media/image" + i + ".jpeg", Entry(pptx, "ppt/slides/_rels/slide" + i + ".xml.rels"));
@@ -97,6 +102,8 @@ namespace Lorvator.WizTeach.Tests
                 Assert.Equal("2286000 0 4572000 6858000", Frame(Entry(pptx, "ppt/slides/slide1.xml")));
                 Assert.Equal("0 1143000 9144000 4572000", Frame(Entry(pptx, "ppt/slides/slide2.xml")));
                 Assert.Equal("0 0 9144000 6858000", Frame(Entry(pptx, "ppt/slides/slide3.xml")));
+                // 9144000 / 700 EMU a pixel is not whole: the frame is rounded to whole EMU, once
+                Assert.Equal("0 816429 9144000 5225143", Frame(Entry(pptx, "ppt/slides/slide4.xml")));
             }
         }
 
@@ -131,6 +138,17 @@ namespace Lorvator.WizTeach.Tests
                 Assert.Equal(File.ReadAllBytes(pages[i - 1]), File.ReadAllBytes(Path.Combine(site, "files", "slide" + i + ".jpg")));
             }
             Assert.True(File.Exists(Path.Combine(site, "files", "mootools-smoothscroll.js")));
+
+            // a second export to the same place replaces the page; the temporary folder does not stay
+            using (RecordingTests.AnswerSaveDialog(null))
+            {
+                Export("ExportHTML", "lesson.html", pages[2]);
+            }
+            index = File.ReadAllText(Path.Combine(site, "index.html"));
+            Assert.Contains("src='files/slide1.jpg'", index);
+            Assert.DoesNotContain("slideNum_2", index);
+            Assert.Equal(File.ReadAllBytes(pages[2]), File.ReadAllBytes(Path.Combine(site, "files", "slide1.jpg")));
+            Assert.False(Directory.Exists(Path.Combine(Path.GetTempPath(), "HTML_temp")));
         }
     }
 }

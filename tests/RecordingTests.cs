@@ -25,8 +25,8 @@ namespace Lorvator.WizTeach.Tests
             File.Delete(storeFile);
         }
 
-        /// <summary>Answers the next save dialog with pFileName, or cancels it when null</summary>
-        private static void AnswerSaveDialog(string pFileName)
+        /// <summary>Answers the next save dialog with pFileName, or cancels it (or a message box) when null</summary>
+        internal static Timer AnswerSaveDialog(string pFileName)
         {
             Timer answer = new Timer();
             answer.Interval = 200;
@@ -45,6 +45,7 @@ namespace Lorvator.WizTeach.Tests
                 All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
             };
             answer.Start();
+            return answer;
         }
 
         private static Control[] All(Control pParent)

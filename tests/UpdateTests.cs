@@ -55,7 +55,8 @@ namespace Lorvator.WizTeach.Tests
                     {
                         return;
                     }
-                    string body = request.Request.Url.AbsolutePath == "/Version.xml" ? "<update><version>3.1.2.7</version></update>" : "<update><notes>none</notes></update>";
+                    string body = request.Request.Url.AbsolutePath == "/Version.xml" ? "<update><version>3.1.2.7</version></update>"
+                        : request.Request.Url.AbsolutePath == "/Short.xml" ? "<update><version>3.10</version></update>" : "<update><notes>none</notes></update>";
                     byte[] data = Encoding.UTF8.GetBytes(body);
                     request.Response.OutputStream.Write(data, 0, data.Length);
                     request.Response.Close();
@@ -65,7 +66,8 @@ namespace Lorvator.WizTeach.Tests
             server.Start();
             try
             {
-                Assert.Equal(new double[] { 3.1, 2.7 }, Check(new Uri("http://127.0.0.1:" + port + "/Version.xml")));
+                Assert.Equal(new double[] { 3 * 65536 + 1, 2 * 65536 + 7 }, Check(new Uri("http://127.0.0.1:" + port + "/Version.xml")));
+                Assert.Equal(new double[] { 3 * 65536 + 10, 0 }, Check(new Uri("http://127.0.0.1:" + port + "/Short.xml")));
                 Assert.Equal(new double[] { 0, 0 }, Check(new Uri("http://127.0.0.1:" + port + "/Notes.xml")));
             }
             finally

@@ -47,116 +47,122 @@ namespace Lorvator.WizTeach.Export
 			rect.Inflate(-10, -20);
 			frmProgressBar pb = new frmProgressBar(images.Length + 1);
 			pb.Show();
-			for (int x = 1; x < images.Length; x++)
+			try
 			{
-				pb.Value(x);
-				if (landscape == true)
+				for (int x = 1; x < images.Length; x++)
 				{
-					XForm form = new XForm(document, XUnit.FromMillimeter(544), XUnit.FromMillimeter(355));
-					XGraphics gfx3 = XGraphics.FromForm(form);
-					gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
-					XImage img = null;
-					if (System.IO.File.Exists(images[x].ToString()))
+					pb.Value(x);
+					if (landscape == true)
 					{
-						img = XImage.FromFile(images[x].ToString());
+						XForm form = new XForm(document, XUnit.FromMillimeter(544), XUnit.FromMillimeter(355));
+						XGraphics gfx3 = XGraphics.FromForm(form);
+						gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
+						XImage img = null;
+						if (System.IO.File.Exists(images[x].ToString()))
+						{
+							img = XImage.FromFile(images[x].ToString());
+						}
+						if (img == null)
+							gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 544 - 20 - 20, 355 - 20 - 20);
+						else
+							gfx3.DrawImage(img, 20, 20, 544 - 20 - 20, 355 - 20 - 20);
+						if (img != null)
+						{
+							img.Dispose();
+						}
+						gfx3.Dispose();
+						int y = x;
+						while (y > 3)
+						{
+							y -= 2;
+						}
+						switch (y)
+						{
+						case 0:
+							gfx.DrawImage(form, 25, 50);
+							break;
+						case 1:
+							gfx.DrawImage(form, 25, 420);
+							break;
+						case 2:
+							page = document.AddPage();
+							page.Size = PageSize.A4;
+							gfx = XGraphics.FromPdfPage(page);
+							gfx.DrawImage(form, 25, 50);
+							break;
+						default:
+							break;
+						}
 					}
-					if (img == null)
-						gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 544 - 20 - 20, 355 - 20 - 20);
 					else
-						gfx3.DrawImage(img, 20, 20, 544 - 20 - 20, 355 - 20 - 20);
-					if (img != null)
 					{
-						img.Dispose();
+						XForm form = new XForm(document, XUnit.FromMillimeter(760), XUnit.FromMillimeter(490));
+						XGraphics gfx3 = XGraphics.FromForm(form);
+						gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
+						XImage img = null;
+						if (System.IO.File.Exists(images[x].ToString()))
+						{
+							img = XImage.FromFile(images[x].ToString());
+						}
+						if (img == null)
+							gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 760 - 20 - 20, 490 - 20 - 20);
+						else
+						{
+							double height = 490 - 40;
+							double ratio = img.PixelHeight / height;
+							double width = img.PixelWidth / ratio;
+							if (width <= 720) //use max height and less than max width, scale width
+							{
+								gfx3.DrawImage(img, Convert.ToDouble((760 - width) / 2), 20, Convert.ToDouble(width), height);
+							}
+							else//use max width and less than max height, scale height
+							{
+								height = 720;
+								ratio = img.PixelWidth / height;
+								double width1 = img.PixelHeight / ratio;
+								gfx3.DrawImage(img, 20, Convert.ToDouble(20 + (450 - width1) / 2), height, width1);
+							}
+						}
+						if (img != null)
+						{
+							img.Dispose();
+						}
+						gfx3.Dispose();
+						if (x > 1)
+						{
+							page = document.AddPage();
+							page.Size = PageSize.A4;
+							page.Orientation = PageOrientation.Landscape;
+							gfx = XGraphics.FromPdfPage(page);
+							gfx.DrawImage(form, 45, 50);
+						}
+						else
+						{
+							gfx.DrawImage(form, 45, 50);
+						}
 					}
-					gfx3.Dispose();
-					int y = x;
-					while (y > 3)
+				}
+				pb.Value(images.Length + 1);
+				if (images[0].ToString() == "null")
+				{
+					SaveFileDialog save1 = new SaveFileDialog();
+					save1.Filter = "Export to: Portable Document Format (*.pdf)|*.pdf";
+					save1.Title = "Save WizTeach Lesson File";
+					if (save1.ShowDialog() == DialogResult.OK)
 					{
-						y -= 2;
-					}
-					switch (y)
-					{
-					case 0:
-						gfx.DrawImage(form, 25, 50);
-						break;
-					case 1:
-						gfx.DrawImage(form, 25, 420);
-						break;
-					case 2:
-						page = document.AddPage();
-						page.Size = PageSize.A4;
-						gfx = XGraphics.FromPdfPage(page);
-						gfx.DrawImage(form, 25, 50);
-						break;
-					default:
-						break;
+						document.Save(save1.FileName);
 					}
 				}
 				else
 				{
-					XForm form = new XForm(document, XUnit.FromMillimeter(760), XUnit.FromMillimeter(490));
-					XGraphics gfx3 = XGraphics.FromForm(form);
-					gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
-					XImage img = null;
-					if (System.IO.File.Exists(images[x].ToString()))
-					{
-						img = XImage.FromFile(images[x].ToString());
-					}
-					if (img == null)
-						gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 760 - 20 - 20, 490 - 20 - 20);
-					else
-					{
-						double height = 490 - 40;
-						double ratio = img.PixelHeight / height;
-						double width = img.PixelWidth / ratio;
-						if (width <= 760) //use max height and less than max width, scale width
-						{
-							gfx3.DrawImage(img, Convert.ToDouble((760 - width) / 2), 20, Convert.ToDouble(width), height);
-						}
-						else//use max width and less than max height, scale height
-						{
-							height = 720;
-							ratio = img.PixelWidth / height;
-							double width1 = img.PixelHeight / ratio;
-							gfx3.DrawImage(img, 20, Convert.ToDouble(20 + (450 - width1) / 2), height, width1);
-						}
-					}
-					if (img != null)
-					{
-						img.Dispose();
-					}
-					gfx3.Dispose();
-					if (x > 1)
-					{
-						page = document.AddPage();
-						page.Size = PageSize.A4;
-						gfx = XGraphics.FromPdfPage(page);
-						page.Orientation = PageOrientation.Landscape;
-						gfx.DrawImage(form, 45, 50);
-					}
-					else
-					{
-						gfx.DrawImage(form, 45, 50);
-					}
+					document.Save(images[0].ToString());
 				}
 			}
-			pb.Value(images.Length + 1);
-			if (images[0].ToString() == "null")
+			finally
 			{
-				SaveFileDialog save1 = new SaveFileDialog();
-				save1.Filter = "Export to: Portable Document Format (*.pdf)|*.pdf";
-				save1.Title = "Save WizTeach Lesson File";
-				if (save1.ShowDialog() == DialogResult.OK)
-				{
-					document.Save(save1.FileName);
-				}
+				pb.Hide();
+				pb.Dispose();
 			}
-			else
-			{
-				document.Save(images[0].ToString());
-			}
-			pb.Hide();
-			pb.Dispose();
 		}
 	}
 }

@@ -65,6 +65,7 @@ namespace Lorvator.WizTeach.Export
 				pb.Show();
 
 				ExtractZip(_zipStream);
+				_zipStream.Dispose();
 				pb.Value(1);
 				//edit files in zip
 				file1_content_types(images);
@@ -161,6 +162,7 @@ namespace Lorvator.WizTeach.Export
 						catch (Exception ex)
 						{
 							String err = "Error 17685: " + ex.ToString();
+							Trace.WriteLine(err);
 						}
 					}
 				}
@@ -444,22 +446,22 @@ namespace Lorvator.WizTeach.Export
 				if (ImgRate > PPTRate)
 				{
 					//Use width as base
-					double m = 9144000 / img.Width;
+					double m = 9144000.0 / img.Width;
 					double newh = img.Height * m;
 					double Ydif = (6858000 - newh) / 2;
-					ext.Attributes["cy"].Value = newh.ToString();
-					off.Attributes["y"].Value = Ydif.ToString();
+					ext.Attributes["cy"].Value = Math.Round(newh).ToString(System.Globalization.CultureInfo.InvariantCulture);
+					off.Attributes["y"].Value = Math.Round(Ydif).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					ext.Attributes["cx"].Value = "9144000";
 					off.Attributes["x"].Value = "0";
 				}
 				else if (ImgRate < PPTRate)
 				{
 					//Use Height as base
-					double m = 6858000 / img.Height;
+					double m = 6858000.0 / img.Height;
 					double neww = img.Width * m;
 					double Xdif = (9144000 - neww) / 2;
-					ext.Attributes["cx"].Value = neww.ToString();
-					off.Attributes["x"].Value = Xdif.ToString();
+					ext.Attributes["cx"].Value = Math.Round(neww).ToString(System.Globalization.CultureInfo.InvariantCulture);
+					off.Attributes["x"].Value = Math.Round(Xdif).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					ext.Attributes["cy"].Value = "6858000";
 					off.Attributes["y"].Value = "0";
 				}
@@ -471,6 +473,7 @@ namespace Lorvator.WizTeach.Export
 					ext.Attributes["cy"].Value = "6858000";
 					off.Attributes["y"].Value = "0";
 				}
+				img.Dispose();
 				//save slide
 				xmlfile6.Save(zipdir + "\\ppt\\slides\\slide" + x + ".xml");
 				x++;

@@ -81,7 +81,12 @@ namespace Lorvator.WizTeach.Main
                     return;
                 }
             }
-            catch { }
+            catch (AbandonedMutexException) { }
+            catch (Exception)
+            {
+                // another instance holds the mutex: this start ends here
+                return;
+            }
 
             API myAPI = new API();
 
@@ -132,7 +137,7 @@ namespace Lorvator.WizTeach.Main
                         isDebugLog = true;
                         try
                         {
-                            int index = arg.IndexOf("/debug=") + 7;
+                            int index = arg.ToLower().IndexOf("/debug=") + 7;
                             if (arg.Length > index)
                             {
                                 CommandLineDebugLogLocation = arg.Substring(index, (arg.Length - (index)));

@@ -73,11 +73,9 @@ namespace Lorvator.WizTeach
                 Trace.WriteLine(sError, sTrace, true);
             }
 
-            System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
-            nfi.NumberDecimalSeparator = ".";
-            nfi.NumberGroupSeparator = ",";
-            this.CurrentVersionNumberMajor = Convert.ToDouble(sVersionMajor, nfi);
-            this.CurrentVersionNumberMinor = Convert.ToDouble(sVersionMinor, nfi);
+            System.Version currentVersion = new System.Version(sVersionMajor + "." + sVersionMinor);
+            this.CurrentVersionNumberMajor = currentVersion.Major * 65536.0 + currentVersion.Minor;
+            this.CurrentVersionNumberMinor = currentVersion.Build * 65536.0 + currentVersion.Revision;
 
             // Create Log File
             Trace.CreateLogFileName("Lorvator WizTeach Version " + sVersionMajor + "." + sVersionMinor, 10);
@@ -241,8 +239,10 @@ namespace Lorvator.WizTeach
                     blogRequest.Timeout = 10000;
                     blogRequest.Credentials = WebRequest.DefaultWebProxy.Credentials;
                     HttpWebResponse blogResponse = (HttpWebResponse)blogRequest.GetResponse();
+                    HttpStatusCode blogStatus = blogResponse.StatusCode;
+                    blogResponse.Close();
 
-                    if (blogResponse.StatusCode == HttpStatusCode.OK)
+                    if (blogStatus == HttpStatusCode.OK)
                     {
                         bCompleted = false;
                         CheckVersion cv = new CheckVersion();
@@ -280,8 +280,8 @@ namespace Lorvator.WizTeach
 
             this.bCompleted = true;
 
-            double newVersion = pVersionNumberMajor * 256 + pVersionNumberMinor;
-            double currentVersion = this.CurrentVersionNumberMajor * 256 + this.CurrentVersionNumberMinor;
+            double newVersion = pVersionNumberMajor * 4294967296.0 + pVersionNumberMinor;
+            double currentVersion = this.CurrentVersionNumberMajor * 4294967296.0 + this.CurrentVersionNumberMinor;
 
             if (newVersion > currentVersion)
             {

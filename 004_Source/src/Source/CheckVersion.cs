@@ -8,7 +8,8 @@ using Trace = Lorvator.WizTeach.Logging.Trace;
 namespace Lorvator.WizTeach
 {
     /// <summary>
-    /// Reads the newest version from the update site's XML
+    /// Reads the newest version from the update site's XML: CloseEvent gets major * 65536 + minor and
+    /// build * 65536 + revision (a missing part is 0)
     /// </summary>
     public class CheckVersion
     {
@@ -51,8 +52,8 @@ namespace Lorvator.WizTeach
                 }
                 Version aVersion = new Version(aDocument.SelectSingleNode("descendant::version").InnerText.Trim());
                 return new double[] {
-                    Convert.ToDouble(aVersion.Major + "." + aVersion.Minor, CultureInfo.InvariantCulture),
-                    Convert.ToDouble(aVersion.Build + "." + aVersion.Revision, CultureInfo.InvariantCulture) };
+                    aVersion.Major * 65536.0 + aVersion.Minor,
+                    Math.Max(aVersion.Build, 0) * 65536.0 + Math.Max(aVersion.Revision, 0) };
             }
             catch (Exception e)
             {

@@ -18,6 +18,7 @@ namespace Lorvator.WizTeach.RemoteHandling
                     RegistryKey lRegKey = Registry.LocalMachine.OpenSubKey(@"Software\Lorvator\ActionPoint");
                     if (lRegKey != null) {
                         Object lPath = lRegKey.GetValue("InstallPath");
+                        lRegKey.Close();
                         if (lPath != null) {
                             string lPathName = lPath.ToString();
                             string lFileName = Path.Combine(lPathName, pApplicationName);

@@ -66,7 +66,7 @@ namespace Lorvator.WizTeach.StorageRecords
                 fileSize = (myfileinfo.Length / 1024 / 1024).ToString() + "MB";
             }
 
-            fileName = fileName.Replace(fileType, "");
+            fileName = System.IO.Path.GetFileNameWithoutExtension(fileName);
 
 
 

@@ -90,6 +90,7 @@ namespace Lorvator.WizTeach.Office
 						//Create new workbook
 						oXL_WorkBook = oXL.Workbooks.Add(
 							Excel.XlWBATemplate.xlWBATWorksheet);
+						oXL_WorkSheet = (Excel.Worksheet)oXL_WorkBook.ActiveSheet;
 					}
 					catch (Exception ErrExp)
 					{
@@ -128,7 +129,8 @@ namespace Lorvator.WizTeach.Office
 			}
 			finally
 			{
-				oXL.Visible = true;
+				if (oXL != null)
+					oXL.Visible = true;
 			}
 		}
 
@@ -311,8 +313,9 @@ namespace Lorvator.WizTeach.Office
 				//Need to check if in edit mode to cancel editcell mode
 				if (IsEditMode())
 				{
-					//Enter text for activecell
-					SendKeys.SendWait(pText);
+					//Enter text for activecell, typing SendKeys' special characters as they are
+					SendKeys.SendWait(System.Text.RegularExpressions.Regex.Replace(pText, @"[+^%~(){}\[\]]", "{$0}"));
+					break;
 				}
 				else
 				{

@@ -76,6 +76,7 @@ namespace Lorvator.WizTeach.Export
 					progressBar.Show();
 
 					ExtractZip(inputZipStream);  // Extracts the zip to the temporary folder
+					inputZipStream.Dispose();
 					progressBar.Value(1);
 
 					//Modifies Word package files
@@ -187,6 +188,7 @@ namespace Lorvator.WizTeach.Export
 						catch(Exception e)
 						{
 							string logmessage = "Error 17686: " + e.ToString();
+							Trace.WriteLine(logmessage);
 						}
 					}
 				}

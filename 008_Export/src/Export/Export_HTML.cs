@@ -76,6 +76,7 @@ namespace Lorvator.WizTeach.Export
                     pBar.Show();
 
                     this.ExtractZip(resourceStream);
+                    resourceStream.Dispose();
                     pBar.Value(1);
 
                     FileInfo fi = new FileInfo(savelocation);
@@ -157,7 +158,14 @@ namespace Lorvator.WizTeach.Export
 
                     string foldername = System.IO.Path.Combine(fi.DirectoryName, System.IO.Path.GetFileNameWithoutExtension(fi.FullName));
 
-                    Directory.Move(ExportHTML.zipdir, foldername);
+                    // copied, not moved: the folder may be on another drive or hold an earlier export
+                    foreach (string tempFile in Directory.GetFiles(ExportHTML.zipdir, "*", SearchOption.AllDirectories))
+                    {
+                        string savedFile = System.IO.Path.Combine(foldername, tempFile.Substring(ExportHTML.zipdir.Length + 1));
+                        Directory.CreateDirectory(System.IO.Path.GetDirectoryName(savedFile));
+                        File.Copy(tempFile, savedFile, true);
+                    }
+                    Directory.Delete(ExportHTML.zipdir, true);
                     pBar.Hide();
                     pBar.Dispose();
 
@@ -237,6 +245,7 @@ namespace Lorvator.WizTeach.Export
                         catch (Exception ex)
                         {
                             string LogMessage = "Error 27685: " + ex.ToString();
+                            Trace.WriteLine(LogMessage);
                         }
 
                     }

@@ -245,6 +245,10 @@ namespace Lorvator.WizTeach.Export
             {
                 components.Dispose();
             }
+            if (disposing && pictureBox2.Image != null)
+            {
+                pictureBox2.Image.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -138,7 +138,7 @@ namespace Lorvator.ScreenRecording
                     OnCommandEvent("error");
                 }
 
-                recording = true;
+                recording = iStart;
             }
         }
 
@@ -167,7 +167,18 @@ namespace Lorvator.ScreenRecording
                         string errormsg1 = "Error SR:113: " + w.Message;
                         Trace.WriteLine(errormsg1, errormsg, false);
 
-                        fileInfo.CopyTo(saveDialog.FileName, true);
+                        try
+                        {
+                            fileInfo.CopyTo(saveDialog.FileName, true);
+                        }
+                        catch (Exception x)
+                        {
+                            // the recording stays in its temporary file
+                            string errormsg7 = "Error SR:117: " + x.ToString();
+                            string errormsg8 = "Error SR:117: " + x.Message;
+                            Trace.WriteLine(errormsg8, errormsg7, true);
+                            return;
+                        }
 
                         // the source might be locked, try to clear it.
                         try

@@ -104,12 +104,14 @@ namespace Lorvator.WizTeach.Office
                 }
 		        InkAnalyzer1.Abort();
                 InkAnalyzer1.Dispose();
+                ink.Dispose();
 		        return readTxt;
 	        }
             else
             {
                 InkAnalyzer1.Abort();
                 InkAnalyzer1.Dispose();
+                ink.Dispose();
             }
 	        StringBuilder message = new StringBuilder();
 	        if (status.Warnings.Count > 0) 

@@ -74,6 +74,7 @@ namespace Lorvator.WizTeach.Office
                     if (Convert.ToInt32(oPPT.Version.Substring(0, oPPT.Version.IndexOf('.'))) < 11 && running)
                     {                        
                         usePptDrawing = true;
+                        oPPT_Slide = oPPT_Presentation.SlideShowWindow.View.Slide;
                         oPPT_Presentation.SlideShowWindow.View.PointerType = PowerPoint.PpSlideShowPointerType.ppSlideShowPointerPen;
                         oPPT_Presentation.SlideShowWindow.Activate();
                     }
@@ -116,6 +117,7 @@ namespace Lorvator.WizTeach.Office
                     try 
 			        {
 				        oPPT_Presentation = oPPT.Presentations.Add(global::Office.MsoTriState.msoTrue);
+				        oPPT_Slide = oPPT_Presentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutTitleOnly);
 			        }
 			        catch (Exception ex)
 			        {
@@ -217,6 +219,7 @@ namespace Lorvator.WizTeach.Office
 					    LTSlideX = System.Convert.ToInt32(divWidth2 / 2);						
 					    LTSlideY = 0;
 				    }
+				    oTrigger.Delete();
 		    }
 		    else
 		    {
@@ -368,8 +371,11 @@ namespace Lorvator.WizTeach.Office
                             PowerPoint.Shape oTxbChallenge = oPPT_Slide.Shapes.AddTextbox(global::Office.MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 300);							
                             oTxbChallenge.TextFrame.TextRange.Text = pText + " ";
 					}
-					catch
+					catch (Exception ex)
 					{
+                        String ExceptionMessage = "Error MsPPT:1120: " + ex.ToString();
+                        String ExceptionMessageTitle = "Error MsPPT:1120: " + ex.Message;
+                        Logging.Trace.WriteLine(ExceptionMessageTitle, ExceptionMessage, true);
 					}
 				}
 			}

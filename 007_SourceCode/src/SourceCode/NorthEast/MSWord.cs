@@ -112,10 +112,9 @@ namespace Lorvator.WizTeach.Office
 		{		
 			GetWordDocument();			
 
-            Word.Shape oTrigger = oWordDoc.Shapes.AddLine(0, 0, 0, 0);
-
 		    try
 			{
+                Word.Shape oTrigger = oWordDoc.Shapes.AddLine(0, 0, 0, 0);
 				int LTSlideX=0;
 				int LTSlideY=0;		
 				int triggerWidth=0;
@@ -123,6 +122,7 @@ namespace Lorvator.WizTeach.Office
 
 				//this gets the topleft of form window on screen
 				oWordDoc.ActiveWindow.GetPoint(ref LTSlideX, ref LTSlideY, ref triggerWidth, ref triggerHeight, oTrigger);                
+                oTrigger.Delete();
 				
 				string[] s2 = pArray.Split(',');
 

@@ -250,11 +250,13 @@ namespace Lorvator.WizTeach.FlashBox
                     case "ScreenShot":
                         return ScreenShot(Global.ScreenShotDefaultFilename());
                     case "ScreenShotSaveDialog":
-                        SaveFileDialog saveShot = new SaveFileDialog();
-                        saveShot.Filter = "PNG Image (*.png)|*.png";
-                        if (saveShot.ShowDialog() == DialogResult.OK)
+                        using (SaveFileDialog saveShot = new SaveFileDialog())
                         {
-                            return ScreenShot(saveShot.FileName);
+                            saveShot.Filter = "PNG Image (*.png)|*.png";
+                            if (saveShot.ShowDialog() == DialogResult.OK)
+                            {
+                                return ScreenShot(saveShot.FileName);
+                            }
                         }
                         break;
                     case "ScreenRecordingStart":
@@ -291,11 +293,13 @@ namespace Lorvator.WizTeach.FlashBox
                         LoadXML(pArgs.Length > 0 ? pArgs[0] : getFilename());
                         break;
                     case "LoadXMLOpenFileDialog":
-                        OpenFileDialog openLesson = new OpenFileDialog();
-                        openLesson.Filter = "WizTeach Lesson (*.wtz)|*.wtz";
-                        if (openLesson.ShowDialog() == DialogResult.OK)
+                        using (OpenFileDialog openLesson = new OpenFileDialog())
                         {
-                            LoadXML(openLesson.FileName);
+                            openLesson.Filter = "WizTeach Lesson (*.wtz)|*.wtz";
+                            if (openLesson.ShowDialog() == DialogResult.OK)
+                            {
+                                LoadXML(openLesson.FileName);
+                            }
                         }
                         break;
                     case "ExportPDF":

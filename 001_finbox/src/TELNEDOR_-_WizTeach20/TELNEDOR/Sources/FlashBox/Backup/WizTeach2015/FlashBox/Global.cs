@@ -31,7 +31,7 @@ namespace Lorvator.WizTeach.FlashBox
             Process[] ps = Process.GetProcessesByName(Me.ProcessName);
             if (ps.Length > 0)
             {
-                if (ps[0].MainWindowHandle.Equals(GetForegroundWindow()))
+                if (Me.MainWindowHandle.Equals(GetForegroundWindow()))
                 {
                     retBool = true;
                 }
