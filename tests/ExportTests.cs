@@ -139,7 +139,8 @@ namespace Lorvator.WizTeach.Tests
             }
             Assert.True(File.Exists(Path.Combine(site, "files", "mootools-smoothscroll.js")));
 
-            // a second export to the same place replaces the page; the temporary folder does not stay
+            // a second export to the same place replaces the page and the temporary folder does not stay
+            // (a failed export's message box is closed, so that it does not block the run)
             using (RecordingTests.AnswerSaveDialog(null))
             {
                 Export("ExportHTML", "lesson.html", pages[2]);
