@@ -73,9 +73,9 @@ namespace Lorvator.WizTeach
                 Trace.WriteLine(sError, sTrace, true);
             }
 
-            System.Version currentVersion = new System.Version(sVersionMajor + "." + sVersionMinor);
-            this.CurrentVersionNumberMajor = currentVersion.Major * 65536.0 + currentVersion.Minor;
-            this.CurrentVersionNumberMinor = currentVersion.Build * 65536.0 + currentVersion.Revision;
+            double[] currentVersion = CheckVersion.Encode(new System.Version(sVersionMajor + "." + sVersionMinor));
+            this.CurrentVersionNumberMajor = currentVersion[0];
+            this.CurrentVersionNumberMinor = currentVersion[1];
 
             // Create Log File
             Trace.CreateLogFileName("Lorvator WizTeach Version " + sVersionMajor + "." + sVersionMinor, 10);

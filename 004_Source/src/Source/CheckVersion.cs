@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Net;
 using System.Threading;
 using System.Xml;
@@ -8,8 +7,7 @@ using Trace = Lorvator.WizTeach.Logging.Trace;
 namespace Lorvator.WizTeach
 {
     /// <summary>
-    /// Reads the newest version from the update site's XML: CloseEvent gets major * 65536 + minor and
-    /// build * 65536 + revision (a missing part is 0)
+    /// Reads the newest version from the update site's XML, encoded as Encode does
     /// </summary>
     public class CheckVersion
     {
@@ -40,6 +38,16 @@ namespace Lorvator.WizTeach
             finished.Start();
         }
 
+        /// <summary>
+        /// A version as CloseEvent gives it: major * 65536 + minor and build * 65536 + revision (a missing part is 0)
+        /// </summary>
+        public static double[] Encode(Version pVersion)
+        {
+            return new double[] {
+                pVersion.Major * 65536.0 + pVersion.Minor,
+                Math.Max(pVersion.Build, 0) * 65536.0 + Math.Max(pVersion.Revision, 0) };
+        }
+
         private double[] Read(Uri pUri)
         {
             try
@@ -50,10 +58,7 @@ namespace Lorvator.WizTeach
                 {
                     aDocument.LoadXml(client.DownloadString(pUri));
                 }
-                Version aVersion = new Version(aDocument.SelectSingleNode("descendant::version").InnerText.Trim());
-                return new double[] {
-                    aVersion.Major * 65536.0 + aVersion.Minor,
-                    Math.Max(aVersion.Build, 0) * 65536.0 + Math.Max(aVersion.Revision, 0) };
+                return Encode(new Version(aDocument.SelectSingleNode("descendant::version").InnerText.Trim()));
             }
             catch (Exception e)
             {
