@@ -82,7 +82,7 @@ namespace Lorvator.WizTeach
             System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             System.Windows.Forms.Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(this.Application_ThreadException);
             System.AppDomain currentDomain = System.AppDomain.CurrentDomain;
-            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.Application_ThreadException);
+            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.CurrentDomain_UnhandledException);
 
             this.LoadWithStyles(pWorkingDirectory, pArgTool, pArgMode, pArgWTZ, pArgQWV, pArgBespoke, pDebugMode, pArgDebugPlayer, pStudentMode, pArgScreen);
         }
@@ -94,7 +94,7 @@ namespace Lorvator.WizTeach
             System.Windows.Forms.Application.Exit();
         }
 
-        private void Application_ThreadException(object sender, UnhandledExceptionEventArgs args)
+        private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
             Exception e = (Exception)args.ExceptionObject;
             Trace.WriteLine("Error: Unhandled Exception: " + e.Message.ToString(), e.ToString(), true);
@@ -114,9 +114,9 @@ namespace Lorvator.WizTeach
             {
                 if (pArgDebugPlayer != "" && File.Exists(pArgDebugPlayer))
                 {
-                    Stream elStream = File.OpenRead(pArgDebugPlayer);
+                    Stream playerStream = File.OpenRead(pArgDebugPlayer);
                     MessageBox.Show("Using " + pArgDebugPlayer + " Player");
-                    ax = new AxCode(elStream);
+                    ax = new AxCode(playerStream);
                 }
                 else
                 {
@@ -127,13 +127,13 @@ namespace Lorvator.WizTeach
             }
             else
             {
-                Stream elStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Lorvator.WizTeach.Flash11e.ocx");
-                if (elStream == null)
+                Stream playerStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Lorvator.WizTeach.Flash11e.ocx");
+                if (playerStream == null)
                 {
                     MessageBox.Show("Resource 'Flash11e.ocx' not found", "Lorvator WizTeach");
                     return;
                 }
-                ax = new AxCode(elStream);
+                ax = new AxCode(playerStream);
             }
             
             if (pWorkingDirectory.Length != 0)
@@ -165,13 +165,13 @@ namespace Lorvator.WizTeach
             {
                 this.bIsOpened = true;
 
-                Stream elStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Lorvator.WizTeach.Flash11e.ocx");
-                if (elStream == null)
+                Stream playerStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Lorvator.WizTeach.Flash11e.ocx");
+                if (playerStream == null)
                 {
                     MessageBox.Show("Resource 'Flash11e.ocx' not found", "Lorvator WizTeach");
                     return;
                 }
-                AxCode ax = new AxCode(elStream);
+                AxCode ax = new AxCode(playerStream);
                 fbox = new frmFlashBox(ax);
                 fbox.fBoxEvent += new frmFlashBox.fBoxEventHandler(fbox_fBoxEvent);
                 fbox.Show();
@@ -235,14 +235,14 @@ namespace Lorvator.WizTeach
                     Trace.WriteLine("Checking for updates...");
 
                     // Check if site is up
-                    HttpWebRequest blogRequest = (HttpWebRequest)HttpWebRequest.Create("http://updates.example");
-                    blogRequest.Timeout = 10000;
-                    blogRequest.Credentials = WebRequest.DefaultWebProxy.Credentials;
-                    HttpWebResponse blogResponse = (HttpWebResponse)blogRequest.GetResponse();
-                    HttpStatusCode blogStatus = blogResponse.StatusCode;
-                    blogResponse.Close();
+                    HttpWebRequest siteRequest = (HttpWebRequest)HttpWebRequest.Create("http://updates.example");
+                    siteRequest.Timeout = 10000;
+                    siteRequest.Credentials = WebRequest.DefaultWebProxy.Credentials;
+                    HttpWebResponse siteResponse = (HttpWebResponse)siteRequest.GetResponse();
+                    HttpStatusCode siteStatus = siteResponse.StatusCode;
+                    siteResponse.Close();
 
-                    if (blogStatus == HttpStatusCode.OK)
+                    if (siteStatus == HttpStatusCode.OK)
                     {
                         bCompleted = false;
                         CheckVersion cv = new CheckVersion();
@@ -300,10 +300,10 @@ namespace Lorvator.WizTeach
                         if (installConfig != null)
                         {
 
-                            XmlNode xpathTimeout = installConfig.SelectSingleNode("descendant::updateURL");
-                            if (xpathTimeout != null)
+                            XmlNode xpathUpdateURL = installConfig.SelectSingleNode("descendant::updateURL");
+                            if (xpathUpdateURL != null)
                             {
-                                updateURL = xpathTimeout.InnerText;
+                                updateURL = xpathUpdateURL.InnerText;
                             }
                         }
                     }

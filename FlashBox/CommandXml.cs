@@ -167,12 +167,12 @@ namespace Lorvator.WizTeach.FlashBox
 
       public string Output()
       {
-         string FxComString = "";
-         FxComString += "<LorvatorCommands>";
+         string commands = "";
+         commands += "<LorvatorCommands>";
          for (int i = 0; i < _lists.Count; i++)
-            FxComString += _lists[i].ToString();
-         FxComString += "</LorvatorCommands>";
-         return FxComString;
+            commands += _lists[i].ToString();
+         commands += "</LorvatorCommands>";
+         return commands;
       }
 
       public override string ToString()

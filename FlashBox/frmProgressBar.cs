@@ -29,20 +29,20 @@ namespace Lorvator.WizTeach.FlashBox
 
             pictureBox2.Image=new Bitmap (Assembly.GetExecutingAssembly().GetManifestResourceStream("Lorvator.WizTeach.FlashBox.Resources.progressBar.png"));
 
-            string licensee=Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData),@"Lorvator\WizTeach\Settings.xml");
+            string settingsFile=Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData),@"Lorvator\WizTeach\Settings.xml");
 
             string localizationLanguage = "en";
 
-            if (File.Exists(licensee))
+            if (File.Exists(settingsFile))
             {
                 XmlDocument Doc = new XmlDocument();
                 Doc.XmlResolver = null;
-                Doc.Load(licensee);
+                Doc.Load(settingsFile);
 
                 XmlNode rootelement = Doc.DocumentElement;
-                XmlNode nodetolist = rootelement.SelectSingleNode("descendant::langRef");
+                XmlNode langRef = rootelement.SelectSingleNode("descendant::langRef");
 
-                localizationLanguage = nodetolist.InnerText.ToString();
+                localizationLanguage = langRef.InnerText.ToString();
             }
             else {
 

@@ -117,9 +117,9 @@ namespace Lorvator.WizTeach.Main
                     }
                     if (arg.ToLower().Contains("screen="))
                     {
-                        int arg_Mode_Index = arg.IndexOf("=") + 1;
+                        int arg_Screen_Index = arg.IndexOf("=") + 1;
                         try
-                        { screenNo = Convert.ToInt32(arg.Substring(arg_Mode_Index, (arg.Length - (arg_Mode_Index)))); }
+                        { screenNo = Convert.ToInt32(arg.Substring(arg_Screen_Index, (arg.Length - (arg_Screen_Index)))); }
                         catch { }
                     }
                     if (arg.ToLower().Contains(".wtz"))

@@ -12,12 +12,12 @@ namespace Lorvator.WizTeach.Office
 	/// </summary>
 	public class HandWriting 
     {
-        int myID = 0x0409;//English
+        int languageId = 0x0409;//English
 
         public bool DoesRecognizerExist(CultureInfo Lang)
         {
             string wizTeachSettingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Lorvator\WizTeach\Settings.xml");
-            myID = Lang.LCID;
+            languageId = Lang.LCID;
             Recognizers recognizers = new Recognizers();
 	        if (recognizers.Count > 0) 
             {			
@@ -28,7 +28,7 @@ namespace Lorvator.WizTeach.Office
                     {
                         foreach (short r in recognizer.Languages)
                         {
-                            if (r == myID)
+                            if (r == languageId)
                             {
                                 try
                                 {
@@ -68,7 +68,7 @@ namespace Lorvator.WizTeach.Office
 
             string readTxt = "";
             Ink ink = new Ink();
-            InkAnalyzer InkAnalyzer1 = new InkAnalyzer(ink, null);
+            InkAnalyzer inkAnalyzer = new InkAnalyzer(ink, null);
             
             foreach (string StrokePoints in allStrokeInfo)
             {
@@ -83,34 +83,34 @@ namespace Lorvator.WizTeach.Office
                 }
                 ink.CreateStroke(pList);
             }
-            InkAnalyzer1.AddStrokes(ink.Strokes);
-            InkAnalyzer1.SetStrokesLanguageId(ink.Strokes, myID);
+            inkAnalyzer.AddStrokes(ink.Strokes);
+            inkAnalyzer.SetStrokesLanguageId(ink.Strokes, languageId);
          
 
 
 
-            AnalysisStatus status = InkAnalyzer1.Analyze();
+            AnalysisStatus status = inkAnalyzer.Analyze();
 	        if (status.Successful) 
             {
                 readTxt = "";
-                readTxt += InkAnalyzer1.GetRecognizedString();                            
+                readTxt += inkAnalyzer.GetRecognizedString();                            
                 if (alternatives)
                 {
-                    AnalysisAlternateCollection alternates = InkAnalyzer1.GetAlternates();
+                    AnalysisAlternateCollection alternates = inkAnalyzer.GetAlternates();
                     foreach (AnalysisAlternate alternate in alternates)
                     {
                         readTxt = readTxt + "}{" + alternate.RecognizedString;                            
                     }
                 }
-		        InkAnalyzer1.Abort();
-                InkAnalyzer1.Dispose();
+		        inkAnalyzer.Abort();
+                inkAnalyzer.Dispose();
                 ink.Dispose();
 		        return readTxt;
 	        }
             else
             {
-                InkAnalyzer1.Abort();
-                InkAnalyzer1.Dispose();
+                inkAnalyzer.Abort();
+                inkAnalyzer.Dispose();
                 ink.Dispose();
             }
 	        StringBuilder message = new StringBuilder();

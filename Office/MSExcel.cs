@@ -10,7 +10,7 @@ namespace Lorvator.WizTeach.Office
 {
 	public class MSExcel
 	{
-		#region Declare Global Object for .Net Excesss
+		#region Declare Global Object for .Net Excel Access
 		
 		//Define macro variable for .Net Excel access
 		Excel.Application    oXL;
@@ -139,7 +139,7 @@ namespace Lorvator.WizTeach.Office
 		#region Draw Freehand Line Inline
 
 		public void DrawFreehand(Screen scrn, string pArray, double xFlashAdjustment, double yFlashAdjustment,
-			Color pLineColour, float pLineWeight, float pLineAplha, Color pFillColour, float pFillAlpha, float dpiChange)
+			Color pLineColour, float pLineWeight, float pLineAlpha, Color pFillColour, float pFillAlpha, float dpiChange)
 		{
 			//Get worksheet and excel application
 			GetXLWorkSheet();
@@ -286,7 +286,7 @@ namespace Lorvator.WizTeach.Office
 				//Set the line color and weight
 				lineDrawn.Line.ForeColor.RGB    = ColorTranslator.ToOle(pLineColour);
 				lineDrawn.Line.Weight           = (float)((100 * (dpiChange * pLineWeight)) / iPctNormal);
-				lineDrawn.Line.Transparency     = (1 - pLineAplha);
+				lineDrawn.Line.Transparency     = (1 - pLineAlpha);
 			}
 			catch (Exception ErrExp)
 			{

@@ -33,8 +33,8 @@ namespace Lorvator.WizTeach.Office
 			bool retValue = false;			
 			try 
 			{
-				Type excelType = Type.GetTypeFromProgID("PowerPoint.Application");
-				if (excelType == null) 
+				Type pptType = Type.GetTypeFromProgID("PowerPoint.Application");
+				if (pptType == null) 
 				{
 					retValue = false;
 				}
@@ -167,7 +167,7 @@ namespace Lorvator.WizTeach.Office
 			catch{}
 		} //StopPPTInk
 
-		public void DrawFreehand(Screen scrn, String pArray, System.Double xFlashAdjustment, System.Double yFlashAdjustment, System.Drawing.Color pLineColour, float pLineWeight, float pLineAplha, System.Drawing.Color pFillColour, float pFillAlpha, float dpiChange)
+		public void DrawFreehand(Screen scrn, String pArray, System.Double xFlashAdjustment, System.Double yFlashAdjustment, System.Drawing.Color pLineColour, float pLineWeight, float pLineAlpha, System.Drawing.Color pFillColour, float pFillAlpha, float dpiChange)
 		{
 			
             GetPPTPresentation();
@@ -266,12 +266,12 @@ namespace Lorvator.WizTeach.Office
             }
 
 		    double[] p = new double[s.Count];
-		    int ChildWinHeight = 550;
-		    int ChildWinWidth = 400;
+		    int ChildWinWidth = 550;
+		    int ChildWinHeight = 400;
 		    float fa = (float)xFlashAdjustment;
 		    float ff = (float)yFlashAdjustment;
-		    float f1 = (((scrn.Bounds.Width - ChildWinHeight)) / 2) + fa - LTSlideX;
-		    float f2 = ((scrn.Bounds.Height - ChildWinWidth) / 2) + ff - LTSlideY;
+		    float f1 = (((scrn.Bounds.Width - ChildWinWidth)) / 2) + fa - LTSlideX;
+		    float f2 = ((scrn.Bounds.Height - ChildWinHeight) / 2) + ff - LTSlideY;
 
 		    float Zoom = 100; //Zoom factor for token
 
@@ -325,7 +325,7 @@ namespace Lorvator.WizTeach.Office
 			    int lngColor = (int)ColorTranslator.ToOle(pLineColour);
 			    oFreeShape.Line.ForeColor.RGB = (int)lngColor;
 			    oFreeShape.Line.Weight = (float)(100 * dpiChange * pLineWeight) / Zoom;
-			    oFreeShape.Line.Transparency = 1 - pLineAplha;
+			    oFreeShape.Line.Transparency = 1 - pLineAlpha;
 
 			    //We need to create a new shape after inking to give it focus.  Get the version number of the app
 			    if (Convert.ToInt32(oPPT.Version.Substring(0, oPPT.Version.IndexOf('.'))) == 12)

@@ -26,8 +26,8 @@ namespace Lorvator.WizTeach.Office
 			bool retValue = false;
 			try 
 			{
-				Type excelType = Type.GetTypeFromProgID("Word.Application");
-				if (excelType == null) 
+				Type wordType = Type.GetTypeFromProgID("Word.Application");
+				if (wordType == null) 
 				{
 					retValue = false;
 				}
@@ -108,7 +108,7 @@ namespace Lorvator.WizTeach.Office
 			}
 		}
 
-		public void DrawFreehand(System.Windows.Forms.Screen scrn, String pArray, System.Double xFlashAdjustment, System.Double yFlashAdjustment, System.Drawing.Color pLineColour, float pLineWeight, float pLineAplha, System.Drawing.Color pFillColour, float pFillAlpha, float dpiChange)
+		public void DrawFreehand(System.Windows.Forms.Screen scrn, String pArray, System.Double xFlashAdjustment, System.Double yFlashAdjustment, System.Drawing.Color pLineColour, float pLineWeight, float pLineAlpha, System.Drawing.Color pFillColour, float pFillAlpha, float dpiChange)
 		{		
 			GetWordDocument();			
 
@@ -155,13 +155,13 @@ namespace Lorvator.WizTeach.Office
 
 				double[] p = new double[s.Count];
 
-				int ChildWinHeight = 550;
-				int ChildWinWidth = 400;
+				int ChildWinWidth = 550;
+				int ChildWinHeight = 400;
 				double fa = xFlashAdjustment;
 				double ff = yFlashAdjustment;
 				
-                double f1 = (float)((scrn.Bounds.Width - ChildWinHeight) / 2) + fa - LTSlideX;
-				double f2 = (float)((scrn.Bounds.Height - ChildWinWidth) / 2) + ff - LTSlideY;
+                double f1 = (float)((scrn.Bounds.Width - ChildWinWidth) / 2) + fa - LTSlideX;
+				double f2 = (float)((scrn.Bounds.Height - ChildWinHeight) / 2) + ff - LTSlideY;
 
 				for (int i = 0; i < s.Count; i += 2)
 				{
@@ -211,7 +211,7 @@ namespace Lorvator.WizTeach.Office
 				    oFreeShape.Line.ForeColor.RGB = (int)lngColor;                            
                     oFreeShape.Line.Weight = (float)(100 * dpiChange * pLineWeight) / oWordDoc.ActiveWindow.ActivePane.View.Zoom.Percentage;
 
-				    oFreeShape.Line.Transparency = 1 - pLineAplha;
+				    oFreeShape.Line.Transparency = 1 - pLineAlpha;
 				}
 				catch(Exception ex)
 				{

@@ -9,7 +9,7 @@ namespace Lorvator.WizTeach.RemoteHandling
     {
         public static bool CheckLaunchLorvatorTray()
         {
-            string pApplicationName = "LorvatorTray.exe";
+            string lApplicationName = "LorvatorTray.exe";
             Process[] lProcesses = Process.GetProcessesByName("LorvatorTray");
 
             if (lProcesses.Length == 0) {
@@ -21,7 +21,7 @@ namespace Lorvator.WizTeach.RemoteHandling
                         lRegKey.Close();
                         if (lPath != null) {
                             string lPathName = lPath.ToString();
-                            string lFileName = Path.Combine(lPathName, pApplicationName);
+                            string lFileName = Path.Combine(lPathName, lApplicationName);
                             if (File.Exists(lFileName)) {
                                 ProcessStartInfo lProcessStart = new ProcessStartInfo(lFileName);
                                 lProcessStart.WorkingDirectory = lPathName;
@@ -51,7 +51,7 @@ namespace Lorvator.WizTeach.RemoteHandling
                         if (lPath == "") {
                             lPath = @"D:\Dev\Lorvator\AP_SVN_USA_2\ActionpointSuite\LorvatorTray\bin\Debug";
                         }
-                        lFileName = Path.Combine(lPath, pApplicationName);
+                        lFileName = Path.Combine(lPath, lApplicationName);
                         if (System.IO.File.Exists(lFileName)) {
                             ProcessStartInfo lProcessStart = new ProcessStartInfo(lFileName);
                             lProcessStart.WorkingDirectory = lPath;
