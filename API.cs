@@ -61,7 +61,7 @@ namespace Lorvator.WizTeach
 
             try
             {
-                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(System.Windows.Forms.Application.StartupPath.ToString() + @"\Lorvator.WizTeach.Main.exe");
+                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(System.Windows.Forms.Application.StartupPath + @"\Lorvator.WizTeach.Main.exe");
                 System.Version aVersion = new System.Version(fileVersionInfo.ProductVersion);
                 sVersionMajor = aVersion.Major.ToString() + "." + aVersion.Minor.ToString();
                 sVersionMinor = aVersion.Build.ToString() + "." + aVersion.Revision.ToString();
@@ -90,14 +90,14 @@ namespace Lorvator.WizTeach
         #region Exception Handling
         private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
-            Trace.WriteLine("Error: Application Exception: " + e.Exception.Message.ToString(), e.Exception.ToString(), true);
+            Trace.WriteLine("Error: Application Exception: " + e.Exception.Message, e.Exception.ToString(), true);
             System.Windows.Forms.Application.Exit();
         }
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
             Exception e = (Exception)args.ExceptionObject;
-            Trace.WriteLine("Error: Unhandled Exception: " + e.Message.ToString(), e.ToString(), true);
+            Trace.WriteLine("Error: Unhandled Exception: " + e.Message, e.ToString(), true);
             System.Windows.Forms.Application.Exit();
         }
         #endregion

@@ -72,7 +72,7 @@ namespace Lorvator.WizTeach
             try
             {
                 this.StartPosition = FormStartPosition.CenterScreen;
-                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(Application.StartupPath.ToString(), "Lorvator.WizTeach.Main.exe"));
+                FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(Application.StartupPath, "Lorvator.WizTeach.Main.exe"));
                 this.txtVersion.Text = fileVersionInfo.FileVersion.ToString();
             }
             catch (Exception excp)

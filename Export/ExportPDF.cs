@@ -58,9 +58,9 @@ namespace Lorvator.WizTeach.Export
 						XGraphics gfx3 = XGraphics.FromForm(form);
 						gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
 						XImage img = null;
-						if (System.IO.File.Exists(images[x].ToString()))
+						if (System.IO.File.Exists(images[x]))
 						{
-							img = XImage.FromFile(images[x].ToString());
+							img = XImage.FromFile(images[x]);
 						}
 						if (img == null)
 							gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 544 - 20 - 20, 355 - 20 - 20);
@@ -100,9 +100,9 @@ namespace Lorvator.WizTeach.Export
 						XGraphics gfx3 = XGraphics.FromForm(form);
 						gfx3.DrawRoundedRectangle(shadowline, new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), boxSize, new XSize(corner, corner));
 						XImage img = null;
-						if (System.IO.File.Exists(images[x].ToString()))
+						if (System.IO.File.Exists(images[x]))
 						{
-							img = XImage.FromFile(images[x].ToString());
+							img = XImage.FromFile(images[x]);
 						}
 						if (img == null)
 							gfx3.DrawRectangle(new XLinearGradientBrush(boxSize, fill1, fill2, XLinearGradientMode.Vertical), 20, 20, 760 - 20 - 20, 490 - 20 - 20);
@@ -113,14 +113,14 @@ namespace Lorvator.WizTeach.Export
 							double width = img.PixelWidth / ratio;
 							if (width <= 720) //use max height and less than max width, scale width
 							{
-								gfx3.DrawImage(img, Convert.ToDouble((760 - width) / 2), 20, Convert.ToDouble(width), height);
+								gfx3.DrawImage(img, (760 - width) / 2, 20, width, height);
 							}
 							else//use max width and less than max height, scale height
 							{
 								height = 720;
 								ratio = img.PixelWidth / height;
 								double width1 = img.PixelHeight / ratio;
-								gfx3.DrawImage(img, 20, Convert.ToDouble(20 + (450 - width1) / 2), height, width1);
+								gfx3.DrawImage(img, 20, 20 + (450 - width1) / 2, height, width1);
 							}
 						}
 						if (img != null)
@@ -143,7 +143,7 @@ namespace Lorvator.WizTeach.Export
 					}
 				}
 				pb.Value(images.Length + 1);
-				if (images[0].ToString() == "null")
+				if (images[0] == "null")
 				{
 					SaveFileDialog save1 = new SaveFileDialog();
 					save1.Filter = "Export to: Portable Document Format (*.pdf)|*.pdf";
@@ -155,7 +155,7 @@ namespace Lorvator.WizTeach.Export
 				}
 				else
 				{
-					document.Save(images[0].ToString());
+					document.Save(images[0]);
 				}
 			}
 			finally

@@ -22,7 +22,7 @@ namespace Lorvator.WizTeach.Export
 			#endregion
 			try
 			{
-				if (images[0].ToString() == "null")
+				if (images[0] == "null")
 				{
 					SaveFileDialog save1 = new SaveFileDialog();
 					save1.Filter = "Export to: PowerPoint Presentation (*.pptx)|*.pptx";
@@ -235,8 +235,7 @@ namespace Lorvator.WizTeach.Export
 
 			foreach (string file in System.IO.Directory.GetFiles(Dir)) // add each file in directory
 			{
-				string FilePath = file as string;
-				fils.Add(FilePath);
+				fils.Add(file);
 				Empty = false;
 			}
 
@@ -410,9 +409,7 @@ namespace Lorvator.WizTeach.Export
 			int x = 1;
 			foreach (String file in images)
 			{
-				System.IO.FileInfo fi1 = new System.IO.FileInfo(file);
-				String sourcepath = file;
-				System.IO.File.Copy(sourcepath, zipdir + "\\ppt\\media\\image" + x + ".jpeg");
+				System.IO.File.Copy(file, zipdir + "\\ppt\\media\\image" + x + ".jpeg");
 				x += 1;
 			}
 		}
@@ -442,7 +439,7 @@ namespace Lorvator.WizTeach.Export
 				//get width and Height of image//set offsets and size so aspect ratio is preserved
 				Bitmap img = new Bitmap(file);
 				double ImgRate = Convert.ToDouble(img.Width) / Convert.ToDouble(img.Height);
-				double PPTRate = Convert.ToDouble(4) / Convert.ToDouble(3);
+				double PPTRate = 4.0 / 3.0;
 				if (ImgRate > PPTRate)
 				{
 					//Use width as base

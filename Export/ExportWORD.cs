@@ -9,7 +9,7 @@ using Lorvator.WizTeach.Logging;
 namespace Lorvator.WizTeach.Export
 {
 	/// <summary>
-	/// Summary description for ExportWORD.
+	/// Exports images to a Word document, one picture a page.
 	/// </summary>
 	public class ExportWORD
 	{
@@ -27,7 +27,7 @@ namespace Lorvator.WizTeach.Export
 			frmProgressBar progressBar = new frmProgressBar(6);
 			try
 			{
-				if (images[0].ToString()=="null")
+				if (images[0]=="null")
 				{
 					SaveFileDialog saveFileDialog = new SaveFileDialog();
 					saveFileDialog.Filter = "Export to: Word Document (*.docx)|*.docx";
@@ -274,8 +274,7 @@ namespace Lorvator.WizTeach.Export
 			bool Empty = true;
 			foreach(string file in Directory.GetFiles(Dir)) // add each file in directory
 			{
-				string tempfile = file;
-				fils.Add(tempfile);
+				fils.Add(file);
 				Empty = false;
 			} 
 			if(Empty) 
@@ -622,8 +621,7 @@ namespace Lorvator.WizTeach.Export
 			int i=1;
 			foreach(string x in images)
 			{
-				new FileInfo(x);
-				File.Copy(x, zipdir + "\\word\\media\\image" + @i + @".jpeg" );
+				File.Copy(x, zipdir + "\\word\\media\\image" + i + ".jpeg" );
 				i++;
 			}
 		}		

@@ -23,7 +23,7 @@ namespace Lorvator.WizTeach.Export
             {
 
                 //Get the save location
-                if (images[0].ToString() == "null")
+                if (images[0] == "null")
                 {
                     SaveFileDialog savefileDialog1 = new SaveFileDialog();
 
@@ -48,7 +48,6 @@ namespace Lorvator.WizTeach.Export
                 if (savelocation != null && savelocation != "")
                 {
 
-                    outputtempzip = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "HTML_temp\\file");
                     images = (string[])ExportPPT.RemoveAt(images, 0);
 
                     pBar = new frmProgressBar((images.Length + 1));

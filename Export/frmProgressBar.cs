@@ -40,7 +40,7 @@ namespace Lorvator.WizTeach.Export
             InitializeComponent();
 
 
-            perBlockPixel = MaxWidth / (double)pMax;
+            perBlockPixel = MaxWidth / pMax;
             CurrentWidth = 0.0;
             pictureBox2.Width = (int)CurrentWidth;
 
@@ -55,7 +55,7 @@ namespace Lorvator.WizTeach.Export
 
             //Select the langRef element
             XmlNode node = xDocElmt.SelectSingleNode("descendant::langRef");
-            switch (node.InnerText.ToString())
+            switch (node.InnerText)
             {
 
                 case "en":

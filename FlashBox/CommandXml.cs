@@ -170,7 +170,7 @@ namespace Lorvator.WizTeach.FlashBox
          string commands = "";
          commands += "<LorvatorCommands>";
          for (int i = 0; i < _lists.Count; i++)
-            commands += _lists[i].ToString();
+            commands += _lists[i];
          commands += "</LorvatorCommands>";
          return commands;
       }
@@ -193,20 +193,20 @@ namespace Lorvator.WizTeach.FlashBox
             }
             if (_hideAll != "")
             {
-               xmlWriter.WriteElementString("HideAll", _hideAll.ToString());
+               xmlWriter.WriteElementString("HideAll", _hideAll);
             }
             if (_cultureName != "")
             {
-               xmlWriter.WriteElementString("CultureName", _cultureName.ToString());
+               xmlWriter.WriteElementString("CultureName", _cultureName);
             }
             if (_QRXfilename != "")
             {
-               xmlWriter.WriteElementString("QRXfilename", _QRXfilename.ToString());
+               xmlWriter.WriteElementString("QRXfilename", _QRXfilename);
             }
 
             if (_QPLfilename != "")
             {
-               xmlWriter.WriteElementString("QPLfilename", _QPLfilename.ToString());
+               xmlWriter.WriteElementString("QPLfilename", _QPLfilename);
                xmlWriter.WriteElementString("AllowAnswer", _AllowAnswer.ToString());
                xmlWriter.WriteElementString("SendResponse", _SendResponse.ToString());
             }

@@ -42,7 +42,7 @@ namespace Lorvator.WizTeach.FlashBox
                 XmlNode rootelement = Doc.DocumentElement;
                 XmlNode langRef = rootelement.SelectSingleNode("descendant::langRef");
 
-                localizationLanguage = langRef.InnerText.ToString();
+                localizationLanguage = langRef.InnerText;
             }
             else {
 

@@ -69,7 +69,7 @@ namespace Lorvator.WizTeach.Main
 
                             if (args.Length > 0)
                             {
-                                string messageBody = args[0].ToString();
+                                string messageBody = args[0];
                                 if (messageBody.ToLower().Contains(".wtz") || messageBody.ToLower().Contains(".qwv") || messageBody.ToLower().Contains(".flv") || messageBody.ToLower().Contains("tool=") || messageBody.ToLower().Contains("exit") || messageBody.ToLower().Contains("close") || messageBody.ToLower().Contains("kill"))
                                 {
                                     MessageHelper myMessageHelper = new MessageHelper();
@@ -123,10 +123,10 @@ namespace Lorvator.WizTeach.Main
                         catch { }
                     }
                     if (arg.ToLower().Contains(".wtz"))
-                        arg_Lesson = arg.ToString();
+                        arg_Lesson = arg;
 
                     if (arg.ToLower().Contains(".qwv") || arg.ToLower().Contains(".flv"))
-                        arg_Qwv = arg.ToString();
+                        arg_Qwv = arg;
 
                     if (arg.ToLower().Contains("/hc"))
                         arg_Auth = "HC";

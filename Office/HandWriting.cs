@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Globalization;
 using Microsoft.Ink;
 using System.Drawing;
@@ -16,12 +15,10 @@ namespace Lorvator.WizTeach.Office
 
         public bool DoesRecognizerExist(CultureInfo Lang)
         {
-            string wizTeachSettingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Lorvator\WizTeach\Settings.xml");
             languageId = Lang.LCID;
             Recognizers recognizers = new Recognizers();
 	        if (recognizers.Count > 0) 
             {			
-		        int index = 0;
 		        foreach (Recognizer recognizer in recognizers) 
                 {
                     try
@@ -49,7 +46,6 @@ namespace Lorvator.WizTeach.Office
                         String ExceptionMessageTitle = "Error HW:1110: " + ex.Message;
                         Logging.Trace.WriteLine(ExceptionMessageTitle, ExceptionMessage, false);
                     }
-			        index++;
 		        }
                 //if we did find a recognizer, we know it was not the requiered one, return without usning missing recognizer
                 return false;

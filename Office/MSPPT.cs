@@ -322,8 +322,8 @@ namespace Lorvator.WizTeach.Office
 		    {
 
 			    PowerPoint.Shape oFreeShape = freeShapeBuilder.ConvertToShape();
-			    int lngColor = (int)ColorTranslator.ToOle(pLineColour);
-			    oFreeShape.Line.ForeColor.RGB = (int)lngColor;
+			    int lngColor = ColorTranslator.ToOle(pLineColour);
+			    oFreeShape.Line.ForeColor.RGB = lngColor;
 			    oFreeShape.Line.Weight = (float)(100 * dpiChange * pLineWeight) / Zoom;
 			    oFreeShape.Line.Transparency = 1 - pLineAlpha;
 

@@ -157,19 +157,15 @@ namespace Lorvator.WizTeach.Office
 
 				int ChildWinWidth = 550;
 				int ChildWinHeight = 400;
-				double fa = xFlashAdjustment;
-				double ff = yFlashAdjustment;
 				
-                double f1 = (float)((scrn.Bounds.Width - ChildWinWidth) / 2) + fa - LTSlideX;
-				double f2 = (float)((scrn.Bounds.Height - ChildWinHeight) / 2) + ff - LTSlideY;
+                double f1 = (float)((scrn.Bounds.Width - ChildWinWidth) / 2) + xFlashAdjustment - LTSlideX;
+				double f2 = (float)((scrn.Bounds.Height - ChildWinHeight) / 2) + yFlashAdjustment - LTSlideY;
 
 				for (int i = 0; i < s.Count; i += 2)
 				{
 					p[i] = (100 * dpiChange * (Convert.ToDouble(s[i]) + f1)) / oWordDoc.ActiveWindow.ActivePane.View.Zoom.Percentage;
                     p[i + 1] = (100 * dpiChange * (Convert.ToDouble(s[i + 1]) + f2)) / oWordDoc.ActiveWindow.ActivePane.View.Zoom.Percentage;
 				}
-
-				Convert.ToSingle((float)(-1));
 
                 Word.FreeformBuilder freeShapeBuilder = (Word.FreeformBuilder)oWordDoc.Shapes.BuildFreeform(global::Office.MsoEditingType.msoEditingCorner, (float)p[0], (float)p[1]);
 
@@ -207,8 +203,8 @@ namespace Lorvator.WizTeach.Office
 					Word.Shape oFreeShape;
 
 				    oFreeShape = freeShapeBuilder.ConvertToShape();
-				    int lngColor = (int)ColorTranslator.ToOle(pLineColour);
-				    oFreeShape.Line.ForeColor.RGB = (int)lngColor;                            
+				    int lngColor = ColorTranslator.ToOle(pLineColour);
+				    oFreeShape.Line.ForeColor.RGB = lngColor;                            
                     oFreeShape.Line.Weight = (float)(100 * dpiChange * pLineWeight) / oWordDoc.ActiveWindow.ActivePane.View.Zoom.Percentage;
 
 				    oFreeShape.Line.Transparency = 1 - pLineAlpha;

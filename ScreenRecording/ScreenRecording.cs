@@ -114,7 +114,7 @@ namespace Lorvator.ScreenRecording
                 axScreen2Video1.FLVOutputHeight = (short)CurrentScreen.Bounds.Height;
                 axScreen2Video1.FileName = saveVideo;
 
-                axScreen2Video1.FPS = (short)15;
+                axScreen2Video1.FPS = 15;
                 axScreen2Video1.CaptureLeft = (short)CurrentScreen.Bounds.X;
                 axScreen2Video1.CaptureTop = (short)CurrentScreen.Bounds.Y;
                 axScreen2Video1.CaptureWidth = (short)CurrentScreen.Bounds.Width;
@@ -123,7 +123,7 @@ namespace Lorvator.ScreenRecording
                 try
                 {
                     axScreen2Video1.AudioDevice = myAudioDevice;
-                    axScreen2Video1.AudioInputPin = (short)0;
+                    axScreen2Video1.AudioInputPin = 0;
                 }
                 catch (Exception w)
                 {
