@@ -23,7 +23,6 @@ namespace Lorvator.WizTeach.Export
 			{
 				boxSize = new XRect(0, 0, 544, 355);
 			}
-			XRect box2 = new XRect(30, 55, 120, 50);
 			boxSize.Inflate(-10, -10);
 			XRect shadow = boxSize;
 			shadow.Offset(2.5, 2.5);

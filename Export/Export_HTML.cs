@@ -81,13 +81,13 @@ namespace Lorvator.WizTeach.Export
                     FileInfo fi = new FileInfo(savelocation);
 
                     string links = "";
-                    string images2 = "";
+                    string imageItems = "";
                     int increment = 1;
                     foreach (string image in images)
                     {
 
                         links += "               \t\t <li><a href='#slideNum_" + increment + "'>" + increment + "</a></li>\r\n";
-                        images2 += "               \t\t <li><img id='slideNum_" + increment + "' src='files/slide" + increment + ".jpg' /></li>\r\n";
+                        imageItems += "               \t\t <li><img id='slideNum_" + increment + "' src='files/slide" + increment + ".jpg' /></li>\r\n";
                         File.Copy(image, System.IO.Path.Combine(ExportHTML.zipdir, "files/slide" + increment + ".jpg"), true);
                         increment++;
                         pBar.Value(increment);
@@ -95,7 +95,7 @@ namespace Lorvator.WizTeach.Export
 
 
 
-                    string file = "<!DOCTYPE html PUBLIC '-//W3C//DTD XHTML 1.0 Transitional//EN' 'http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd'>\r\n" +
+                    string page = "<!DOCTYPE html PUBLIC '-//W3C//DTD XHTML 1.0 Transitional//EN' 'http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd'>\r\n" +
                                "<html xmlns='http://www.w3.org/1999/xhtml'>\r\n" +
                                "<head>\r\n" +
                                "<meta http-equiv='Content-Type' content='text/html; charset=utf-8' />\r\n" +
@@ -132,7 +132,7 @@ namespace Lorvator.WizTeach.Export
                                "                \r\n" +
                                "                <ul id='lessonImages'>\r\n" +
                                "                \r\n" +
-                               "" + images2 + "                     \r\n" +
+                               "" + imageItems + "                     \r\n" +
                                "                     <li class='top'><a href='#lessonLinks'></a></li>\r\n" +
                                "                 \r\n" +
                                "                </ul>          \r\n" +
@@ -150,7 +150,7 @@ namespace Lorvator.WizTeach.Export
                                "</html>";
 
                     StreamWriter mySWriter1 = new StreamWriter(System.IO.Path.Combine(ExportHTML.zipdir, "index.html"));
-                    mySWriter1.Write(file);
+                    mySWriter1.Write(page);
                     mySWriter1.Close();
 
                     File.Delete(outputtempzip + ".zip");

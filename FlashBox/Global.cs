@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Collections.Generic;
-using Lorvator.WizTeach.Licensing;
 using System.Runtime.InteropServices;
 using System.Globalization;
 
