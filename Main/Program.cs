@@ -95,9 +95,9 @@ namespace Lorvator.WizTeach.Main
             string arg_Lesson = "";
             string arg_Qwv = "";
             string arg_Auth = "";
-            string CommandLineDebugLogLocation = "";
+            string CommandLineDebugPlayer = "";
 
-            bool arg_Kill = false, isDebugLog = false, noControlBar = false;
+            bool arg_Kill = false, isDebugMode = false, noControlBar = false;
             
             if (args.Length > 0)
             {
@@ -134,13 +134,13 @@ namespace Lorvator.WizTeach.Main
                         arg_Auth = "AP";
                     if (arg.ToLower().Contains("/debug"))
                     {
-                        isDebugLog = true;
+                        isDebugMode = true;
                         try
                         {
                             int index = arg.ToLower().IndexOf("/debug=") + 7;
                             if (arg.Length > index)
                             {
-                                CommandLineDebugLogLocation = arg.Substring(index, (arg.Length - (index)));
+                                CommandLineDebugPlayer = arg.Substring(index, (arg.Length - (index)));
                             }
                         }
                         catch (Exception)
@@ -154,7 +154,7 @@ namespace Lorvator.WizTeach.Main
                 
                 }
                 if(!arg_Kill)
-                    myAPI.OpenForm(DataFilePath, arg_Tool, arg_Mode, arg_Lesson, arg_Qwv, arg_Auth, isDebugLog, CommandLineDebugLogLocation, noControlBar, screenNo);
+                    myAPI.OpenForm(DataFilePath, arg_Tool, arg_Mode, arg_Lesson, arg_Qwv, arg_Auth, isDebugMode, CommandLineDebugPlayer, noControlBar, screenNo);
             }
             else
             {
